@@ -1,0 +1,11 @@
+namespace rallaVex.CoreGen.Facade
+{
+    /// <summary>
+    /// NONE means no language.
+    /// </summary>
+    public enum ApplicationLanguage
+    {
+        NONE,
+        CS
+    }
+}

@@ -1,0 +1,12 @@
+namespace rallaVex.CoreGen.Facade
+{
+    /// <summary>
+    /// NONE means no database language.
+    /// </summary>
+    public enum DatabaseLanguage
+    {
+        NONE,
+        TSQL,
+        MYSQL
+    }
+}
