@@ -54,13 +54,13 @@ namespace rallaVex.CsGen.CsDescriptors
             Associations = new Dictionary<string, CsAssociation>();
             // IDProperty is always created, but it is added only to root classes, so derived
             // classes inherit the key and do not declare it again.
-            IDProperty = new CsIntegerProperty( "iD", CsVisibility._public, false, CsPolymorph._virtual, true, IntegerType.longint, this, null, GeneratedType.ORM_KeyField);
+            IDProperty = new CsIntegerProperty( "iD", CsVisibility._public, false, CsPolymorph._virtual, true, IntegerType.Big, this, null, GeneratedType.Insert);
             if (BaseClass == null) AddProperty(IDProperty);
             if (BaseClass == null)
             {
                 // Static, so all classes in one hierarchy share a single last-inserted ID; derived
                 // classes reuse the root's property below.
-                LastInsertedIDProperty = new CsIntegerProperty("lastInsertedID", CsVisibility._public, true, CsPolymorph.@_, true, IntegerType.longint, this, null, GeneratedType.None);
+                LastInsertedIDProperty = new CsIntegerProperty("lastInsertedID", CsVisibility._public, true, CsPolymorph.@_, true, IntegerType.Big, this, null, GeneratedType.Never);
                 AddProperty(LastInsertedIDProperty);
             }
             else
@@ -239,7 +239,7 @@ var initialisers = new List<string>();
                 // The static last-inserted-ID field must never be set by callers.
                 if (new List<string>{ "LastInsertedID"}.Contains(csProperty.Name)) continue;
                 var typeType = csProperty.CsType.TypeType;
-                if (typeType == TypeType.Basic && csProperty.GeneratedType == GeneratedType.None)
+                if (typeType == TypeType.Basic && csProperty.GeneratedType == GeneratedType.Never)
                 {
                     CsType t = csProperty.CsType;
                     parameters.Add(new CsParameter(csProperty.Name.MakeLCFirst(), t, method));

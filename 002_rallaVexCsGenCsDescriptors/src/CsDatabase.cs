@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using rallaVex.CoreGen.Facade;
 using rallaVex.CoreGen.Generation.XMLSchema;
 using Utils.Text;
-using Utils.Text.Code;
 using System.IO;
 using Utils.IO;
 using System.Text;

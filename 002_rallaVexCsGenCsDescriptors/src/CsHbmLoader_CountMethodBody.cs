@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using rallaVex.CoreGen.Code.Templates.Common;
 using rallaVex.CsGen.CS.Templates;
 using Utils.Text;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using Utils.Text;
 using rallaVex.CsGen.CS.Templates;
-using rallaVex.CoreGen.Code.Templates.Common;
 
 namespace rallaVex.CsGen.CsDescriptors
 {

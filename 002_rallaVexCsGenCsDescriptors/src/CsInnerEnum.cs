@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 using rallaVex.CoreGen.Generation.XMLSchema;
-using rallaVex.CoreGen.Generation.XMLSchema.Types;
 using rallaVex.CsGen.CS.Templates;
 using Utils.Text;
 using Utils.IO;

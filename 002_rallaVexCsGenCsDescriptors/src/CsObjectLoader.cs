@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Utils.Text;
-using Utils.Text.Code;
 using rallaVex.CsGen.CS.Templates;
 using rallaVex.CoreGen.Generation.XMLSchema;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using Utils.Text;
 using Utils.Configuration;
-using Utils.Collections;
 using System.Reflection;
 using Utils.IO;
 using System.Xml;
@@ -170,11 +169,11 @@ namespace rallaVex.CsGen.CsDescriptors
             ProjectItems.Add(new ProjectItem("System.Core", ProjectItemType.Reference));
             ProjectItems.Add(new ProjectItem("System.Xml.Linq", ProjectItemType.Reference));
             // Local references are loaded from disk later; a missing file makes generation fail.
-            ProjectItems.Add(new ProjectItem(UtilsDllPath.Value, ProjectItemType.ReferenceLocal, false));
-            ProjectItems.Add(new ProjectItem(Path.Combine(NHibernateDllPath.Value, "NHibernate.dll"), ProjectItemType.ReferenceLocal, false));
-            ProjectItems.Add(new ProjectItem(Path.Combine(NHibernateDllPath.Value, "Iesi.Collections.dll"), ProjectItemType.ReferenceLocal, false));
-            ProjectItems.Add(new ProjectItem(Path.Combine(NHibernateDllPath.Value, "Castle.DynamicProxy.dll"), ProjectItemType.ReferenceLocal, false));
-            ProjectItems.Add(new ProjectItem(Path.Combine(NHibernateDllPath.Value, "log4net.dll"), ProjectItemType.ReferenceLocal, false));
+            ProjectItems.Add(new ProjectItem(UtilsDllPath.Value, ProjectItemType.AssemblyReference, false));
+            ProjectItems.Add(new ProjectItem(Path.Combine(NHibernateDllPath.Value, "NHibernate.dll"), ProjectItemType.AssemblyReference, false));
+            ProjectItems.Add(new ProjectItem(Path.Combine(NHibernateDllPath.Value, "Iesi.Collections.dll"), ProjectItemType.AssemblyReference, false));
+            ProjectItems.Add(new ProjectItem(Path.Combine(NHibernateDllPath.Value, "Castle.DynamicProxy.dll"), ProjectItemType.AssemblyReference, false));
+            ProjectItems.Add(new ProjectItem(Path.Combine(NHibernateDllPath.Value, "log4net.dll"), ProjectItemType.AssemblyReference, false));
         }
 
         /// <summary>
@@ -198,7 +197,7 @@ namespace rallaVex.CsGen.CsDescriptors
         {
             CsProjectItemGroupItem item;
 
-            if (projectItem.ItemType == ProjectItemType.ReferenceLocal)
+            if (projectItem.ItemType == ProjectItemType.AssemblyReference)
             {
                 try
                 {

@@ -4,7 +4,6 @@ using System.Text;
 using System.Xml;
 using System.Reflection;
 using Utils.Text;
-using Utils.Text.Code;
 using rallaVex.CsGen.CS.Templates;
 using System.Linq;
 using rallaVex.CoreGen.Generation.XMLSchema;

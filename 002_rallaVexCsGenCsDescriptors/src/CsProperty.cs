@@ -20,7 +20,7 @@ namespace rallaVex.CsGen.CsDescriptors
         internal GeneratedType GeneratedType { get; set; }
 
         internal CsProperty(string name, CsVisibility visibility, bool _static, CsPolymorph polymorph, CsType csType,
-                            CsClass parent, string defaultValue, GeneratedType generatedType)
+                            CsClass parent, string defaultValue = null, GeneratedType generatedType = GeneratedType.Never)
             : base(name, parent)
         {
             InitProperty(visibility, polymorph, csType, _static, defaultValue, generatedType);

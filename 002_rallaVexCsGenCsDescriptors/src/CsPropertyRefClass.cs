@@ -14,7 +14,7 @@ namespace rallaVex.CsGen.CsDescriptors
 
         internal CsPropertyRefClass(string name, CsVisibility visibility, CsPolymorph polymorph, CsType csType,
                             CsClass parent, CsProperty refProperty)
-            : base(name, visibility, false, polymorph, csType, parent, null, GeneratedType.None)
+            : base(name, visibility, false, polymorph, csType, parent, null, GeneratedType.Never)
         {
             this.refProperty = refProperty;
         }

@@ -18,7 +18,7 @@ namespace rallaVex.CsGen.CsDescriptors
         /// Unlike the DateTime overload, required comes right after name here.
         /// </summary>
         internal CsStringProperty(string name, bool required, CsVisibility visibility, bool _static, CsPolymorph polymorph,
-                            CsClass parent, string defaultValue, GeneratedType generatedType)
+                            CsClass parent, string defaultValue = null, GeneratedType generatedType = GeneratedType.Never)
             : base(name, visibility, _static, polymorph, new CsType(CsBasicType.String, required), parent, defaultValue, generatedType)
         {
         }

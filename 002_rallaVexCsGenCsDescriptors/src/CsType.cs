@@ -143,16 +143,16 @@ namespace rallaVex.CsGen.CsDescriptors
 			CsBasicType csBasicType;
 			switch( integerType)
 			{
-				case csredref.IntegerType.Byte:
+				case csredref.IntegerType.Tiny:
 					csBasicType = CsBasicType.Byte;
 					break;
-				case csredref.IntegerType.Short:
+				case csredref.IntegerType.Small:
 					csBasicType = CsBasicType.Int16;
 					break;
-				case csredref.IntegerType.Int:
+				case csredref.IntegerType.Default:
 					csBasicType = CsBasicType.Int32;
 					break;
-				case csredref.IntegerType.Long:
+				case csredref.IntegerType.Big:
 					csBasicType = CsBasicType.Int64;
 					break;
 				default:

@@ -9,7 +9,7 @@ namespace rallaVex.HbmGen.HbmDescriptors
 	internal class HbmBooleanProperty : HbmStandardProperty
 	{
 		internal HbmBooleanProperty(BooleanProperty property, HbmClass parent) : 	base(property.Name, 
-			                                                                     		 new CsType(CsBasicType.cs_Boolean, property.Required),
+			                                                                     		 new CsType(CsBasicType.Boolean, property.Required),
 			                                                                     		 parent,
 																						 property.GeneratedType)
       	{}
@@ -18,7 +18,7 @@ namespace rallaVex.HbmGen.HbmDescriptors
 		/// This overload lets callers add boolean columns that are not in the schema description.
 		/// </summary>
 		internal HbmBooleanProperty(string name, bool required, HbmClass parent, GeneratedType generatedType) : 	base(name, 
-			                                                                          		 						new CsType(CsBasicType.cs_Boolean, required),
+			                                                                          		 						new CsType(CsBasicType.Boolean, required),
 			                                                                          		 						parent, generatedType)
       	{}
 	}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using rallaVex.CsGen.CsDescriptors;
-using rallaVex.CsGen.Common;
 using rallaVex.CoreGen.Generation.HBM.Templates;
 using rallaVex.CoreGen.Generation.XMLSchema;
 using rallaVex.SqlGen;
@@ -87,7 +86,7 @@ namespace rallaVex.HbmGen.HbmDescriptors
 			set { nestingLevel = value; }
 		}
 		
-		internal HbmClass(BaseObject baseObject, HbmSchema parent, HbmClass baseClass) : base(baseObject, parent)
+		internal HbmClass(BaseObject baseObject, HbmSchema parent, HbmClass baseClass = null) : base(baseObject, parent)
 		{
 			this.baseObject = baseObject;
 			// The base link must come first, because InitBase adds the id property only when there
@@ -129,7 +128,7 @@ namespace rallaVex.HbmGen.HbmDescriptors
 			createdFiles = new List<FileInfo>();
 			// Subclasses still keep an id descriptor, but only for the key column name of the
 			// joined subclass.
-			idProperty = new HbmIdProperty("iD", this, GeneratedType.foreign);
+			idProperty = new HbmIdProperty("iD", this, GeneratedType.Insert);
 			if (baseClass == null)
 				AddProperty(idProperty);
 			// Subclass Init runs from this base constructor, before the subclass constructor body.
@@ -206,14 +205,14 @@ namespace rallaVex.HbmGen.HbmDescriptors
 				// other dialect throws.
 				switch (sqlDialect)
 				{
-				case Dialect.MSSQL:
+				case Dialect.TSQL:
 					temp["schemaName"] = Parent.GetSchemaName();
-					goto case Dialect.NH;
+					goto case Dialect.MYSQL;
 				
 				default:
 					throw new Exception("unknown sql dialect: " + sqlDialect);
 					
-				case Dialect.NH:
+				case Dialect.MYSQL:
 					temp["namespace"] = Parent.Namespace + ".Entities";
 					temp["assemblyName"] = Parent.Parent.Parent.AssemblyName;
 					temp["properties"] = GetProperties(sqlDialect);

@@ -8,7 +8,7 @@ namespace rallaVex.HbmGen.HbmDescriptors
 		/// <summary>
 		/// Date-time properties always map to one fixed type; only nullability varies.
 		/// </summary>
-		internal HbmDateTimeProperty(DateTimeProperty property, HbmClass parent) : 	base(property.Name, new CsType(CsBasicType.cs_DateTime, property.Required), parent, property.GeneratedType) {}
-		internal HbmDateTimeProperty(string name, bool required, HbmClass parent, GeneratedType generatedType) : 	base(name, new CsType(CsBasicType.cs_DateTime, required), parent, generatedType) {}
+		internal HbmDateTimeProperty(DateTimeProperty property, HbmClass parent) : 	base(property.Name, new CsType(CsBasicType.DateTime, property.Required), parent, property.GeneratedType) {}
+		internal HbmDateTimeProperty(string name, bool required, HbmClass parent, GeneratedType generatedType) : 	base(name, new CsType(CsBasicType.DateTime, required), parent, generatedType) {}
 	}
 }

@@ -9,11 +9,11 @@ namespace rallaVex.HbmGen.HbmDescriptors
 	internal class HbmDecimalProperty : HbmStandardProperty
 	{
 		internal HbmDecimalProperty(DecimalProperty property, HbmClass parent) :
-			base(property.Name, new CsType(CsBasicType.TypeDecimal, property.Required), parent, property.GeneratedType)
+			base(property.Name, new CsType(CsBasicType.Decimal, property.Required), parent, property.GeneratedType)
 		{ }
 
 		internal HbmDecimalProperty(string name, bool required, HbmClass parent, GeneratedType generatedType) :
-			base(name, new CsType(CsBasicType.TypeDecimal, required), parent, generatedType)
+			base(name, new CsType(CsBasicType.Decimal, required), parent, generatedType)
 		{ }
 	}
 }

@@ -13,7 +13,7 @@ namespace rallaVex.HbmGen.HbmDescriptors
 	/// </summary>
 	internal class HbmIdProperty : HbmIntegerProperty
 	{
-		internal HbmIdProperty(string name, HbmClass parent, GeneratedType generatedType) : base(name, true, IntegerType.TypeInt, parent, generatedType)
+		internal HbmIdProperty(string name, HbmClass parent, GeneratedType generatedType) : base(name, true, IntegerType.Default, parent, generatedType)
 		{ }
 
 		public override void Generate(StringBuilder builder, Dialect sqlDialect)

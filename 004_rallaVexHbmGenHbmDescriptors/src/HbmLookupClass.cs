@@ -2,7 +2,6 @@ using Utils;
 using rallaVex.CoreGen.Generation;
 using rallaVex.CoreGen.Generation.XMLSchema; 
 using rallaVex.HbmGen.HbmDescriptors;
-using rallaVex.CoreGen.Attributes;
 
 namespace rallaVex.HbmGen.HbmDescriptors
 {

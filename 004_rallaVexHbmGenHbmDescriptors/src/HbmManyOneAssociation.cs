@@ -1,5 +1,4 @@
 using System;
-using rallaVex.CoreGen.CsUtils;
 using rallaVex.CsGen.CsDescriptors;
 using rallaVex.CoreGen.Generation.XMLSchema;
 

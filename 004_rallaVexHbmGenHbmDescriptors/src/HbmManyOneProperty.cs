@@ -19,7 +19,7 @@ namespace rallaVex.HbmGen.HbmDescriptors
 		
 		internal HbmCascade Cascade { get; set; }
 		
-		internal HbmManyOneProperty(string name, string typeName, string fkColumnName, bool unique, HbmCascade cascade, HbmClass parent) : base(name, new CsType(typeName), parent, GeneratedType.foreign)
+		internal HbmManyOneProperty(string name, string typeName, string fkColumnName, bool unique, HbmCascade cascade, HbmClass parent) : base(name, new CsType(typeName), parent, GeneratedType.Insert)
 		{
 			Unique = unique;
 			FkColumnName = fkColumnName;

@@ -1,7 +1,6 @@
 using rallaVex.CoreGen.Generation;
 using rallaVex.CoreGen.Generation.XMLSchema;
 using rallaVex.HbmGen.HbmDescriptors;
-using rallaVex.CoreGen.Utils;
 using Utils;
 
 namespace rallaVex.HbmGen.HbmDescriptors

@@ -13,7 +13,7 @@ namespace rallaVex.HbmGen.HbmDescriptors
 		protected string RefName { get; set; }
 
 		internal HbmOneOneProperty(string name, string refName, string typeName, HbmClass parent, HbmCascade cascade) :
-			base(name, new CsType(typeName), parent, GeneratedType.Regular)
+			base(name, new CsType(typeName), parent, GeneratedType.Never)
 		{
 			Cascade = cascade;
 			RefName = refName;

@@ -105,7 +105,7 @@ namespace rallaVex.HbmGen.HbmDescriptors
 					{
 						foreach (System.IO.FileInfo file in hbmClass.CreatedFiles)
 						{
-							projectItems.Add(new ProjectItem(file.FullName, ProjectItemType.Code));
+							projectItems.Add(new ProjectItem(file.FullName, ProjectItemType.EmbeddedResource));
 						}
 					}
 				}

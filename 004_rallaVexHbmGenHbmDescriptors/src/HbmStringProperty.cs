@@ -9,13 +9,13 @@ namespace rallaVex.HbmGen.HbmDescriptors
 	internal class HbmStringProperty : HbmStandardProperty
 	{
 		internal HbmStringProperty(StringProperty property, HbmClass parent) : 	base(property.Name, 
-			                                                                     	 new CsType(CsBasicType.cs_String, property.Required),
+			                                                                     	 new CsType(CsBasicType.String, property.Required),
 			                                                                     	 parent,
 																					 property.GeneratedType)
       	{}
 		
-		internal HbmStringProperty(string name, bool required, HbmClass parent, GeneratedType generatedType) : 	base(name, 
-			                                                                          		 						new CsType(CsBasicType.cs_String, required),
+		internal HbmStringProperty(string name, bool required, HbmClass parent, GeneratedType generatedType = GeneratedType.Never) : 	base(name, 
+			                                                                          		 						new CsType(CsBasicType.String, required),
 			                                                                          								parent, 
 																													generatedType)
       	{}

@@ -9,11 +9,11 @@ namespace rallaVex.HbmGen.HbmDescriptors
 	internal class HbmUniqueIDProperty : HbmStandardProperty
 	{
 		internal HbmUniqueIDProperty(UniqueIDProperty property, HbmClass parent) :
-			base(property.Name, new CsType(CsBasicType.TypeLong, property.Required), parent, property.GeneratedType)
+			base(property.Name, new CsType(CsBasicType.Int64, property.Required), parent, property.GeneratedType)
 		{ }
 
 		internal HbmUniqueIDProperty(string name, bool required, HbmClass parent, GeneratedType generatedType) :
-			base(name, new CsType(CsBasicType.TypeLong, required), parent, generatedType)
+			base(name, new CsType(CsBasicType.Int64, required), parent, generatedType)
 		{ }
 	}
 }

@@ -20,7 +20,7 @@ namespace rallaVex.SqlGen.SqlDescriptors {
 
 		protected override string GetBody(Dialect dialect) {
 			// Exactly one modification type is allowed, and it cannot be Delete.
-			if(DataModificationTypes.Count!=1||DataModificationTypes[0] == DataModificationType.Delete){
+			if(DataModificationTypes.Count!=1||DataModificationTypes[0] == DataModificationType.DELETE){
 				throw new Exception ("Illegal DataModificationType for HistoryAuditTrigger");
 			}
 			TextTemplate template = TemplateFactory.GetHistoryAuditTriggerBodyUpdate(dialect);

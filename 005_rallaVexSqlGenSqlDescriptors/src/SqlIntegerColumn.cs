@@ -41,7 +41,7 @@ namespace rallaVex.SqlGen.SqlDescriptors
                     return SqlBasicType.TinyInt;
                 case IntegerType.Small:
                     return SqlBasicType.SmallInt;
-                case IntegerType.Int:
+                case IntegerType.Default:
                     return SqlBasicType.Int;
                 case IntegerType.Big:
                     return SqlBasicType.BigInt;

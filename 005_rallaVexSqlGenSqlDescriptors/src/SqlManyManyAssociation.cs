@@ -36,12 +36,12 @@ namespace rallaVex.SqlGen.SqlDescriptors
 
             // PropertyID de la propiedad en la misma tabla, que apunta a la clave primaria de la otra
 
-            SqlColumn rightIdColumn = new SqlIntegerColumn(RightPropertyName + "ID", IntegerType.Int32, null, true, table);
+            SqlColumn rightIdColumn = new SqlIntegerColumn(RightPropertyName + "ID", IntegerType.Default, null, true, table);
             // The column named after RightPropertyName holds keys of LeftTable, and the one named
             // after LeftPropertyName holds keys of RightTable, as the foreign keys below show.
             table.AddColumn(rightIdColumn);
             
-            SqlColumn leftIdColumn = new SqlIntegerColumn(LeftPropertyName + "ID", IntegerType.Int32, null, true, table);
+            SqlColumn leftIdColumn = new SqlIntegerColumn(LeftPropertyName + "ID", IntegerType.Default, null, true, table);
             table.AddColumn(leftIdColumn);
 
             Parent.AddTable(table);

@@ -7,7 +7,6 @@ using rallaVex.CoreGen.Facade;
 using System.IO;
 using Utils;
 using System.Resources;
-using Utils.File;
 using rallaVex.DBVersioning;
 using Utils.Configuration;
 
@@ -178,7 +177,7 @@ namespace rallaVex.SqlGen.SqlDescriptors
             // generation.
             return new List<ProjectItem>()
                     {   
-                        new ProjectItem(FinalDbCodePath, ProjectItemType.SQLData)
+                        new ProjectItem(FinalDbCodePath, ProjectItemType.Content)
                     };
         }
     }

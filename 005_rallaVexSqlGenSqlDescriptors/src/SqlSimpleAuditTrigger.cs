@@ -24,7 +24,7 @@ namespace rallaVex.SqlGen.SqlDescriptors {
 			TextTemplate template;
 			// Contains is used, so a trigger list that includes Update alongside other types still
 			// passes.
-			if (DataModificationTypes.Contains(DataModificationType.Update)) {
+			if (DataModificationTypes.Contains(DataModificationType.UPDATE)) {
 				template = TemplateFactory.GetSimpleAuditTriggerBodyUpdate(dialect);
 			}
 			else {

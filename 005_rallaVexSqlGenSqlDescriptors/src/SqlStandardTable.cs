@@ -42,7 +42,7 @@ namespace rallaVex.SqlGen.SqlDescriptors
                 {
                     //Si estoy recibiendo la mutacion de una propiedad que hereda
                     //es obvio que el objeto actual tiene que también descender de dicho objeto
-                    Debug.Assert(propertyMutation.BaseProperty.BaseObject.IsBase(BaseObject.BaseObject));
+                    Debug.Assert(propertyMutation.BaseProperty.BaseObject.IsBase(BaseObject.BaseBaseObject));
 
                     SqlColumnMutation columnMutation = SqlEntityFactory.GetSqlColumnMutation(propertyMutation, this);
                     AddColumnMutation(columnMutation);

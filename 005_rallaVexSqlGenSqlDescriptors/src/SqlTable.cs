@@ -112,7 +112,7 @@ namespace rallaVex.SqlGen.SqlDescriptors
             {
                 identity = new SqlIdentity(1, 1);
             }
-            var idColumn = new SqlIntegerColumn("ID", IntegerType.Integer, identity, true, this);
+            var idColumn = new SqlIntegerColumn("ID", IntegerType.Default, identity, true, this);
             AddColumn(idColumn);
 
             PrimaryKey = new SqlPrimaryKey(idColumn);
@@ -144,13 +144,13 @@ namespace rallaVex.SqlGen.SqlDescriptors
                     var lastModifiedColumnName = Columns.Keys.Where(k => k.ToLower().Contains("lastmodified")).Single();
                     SqlColumn lastModifiedColumn = Columns[lastModifiedColumnName];
 
-                    AddTrigger(new SqlSimpleAuditTrigger("Audit" + Name.MakeUCFirst() + "Update", DataModificationType.Update, lastModifiedColumn));
+                    AddTrigger(new SqlSimpleAuditTrigger("Audit" + Name.MakeUCFirst() + "Update", DataModificationType.UPDATE, lastModifiedColumn));
                     break;
-                case AuditType.Historical:
+                case AuditType.History:
                     // Historical audit needs an audit table named Audit plus this table's name,
                     // already in the schema, or the lookup throws.
-                    AddTrigger(new SqlHistoryAuditTrigger("Audit" + Name.MakeUCFirst() + "Update", DataModificationType.Update, this, Parent.Tables["Audit" + Name.MakeUCFirst()]));
-                    AddTrigger(new SqlHistoryAuditTrigger("Audit" + Name.MakeUCFirst() + "Insert", DataModificationType.Insert, this, Parent.Tables["Audit" + Name.MakeUCFirst()]));
+                    AddTrigger(new SqlHistoryAuditTrigger("Audit" + Name.MakeUCFirst() + "Update", DataModificationType.UPDATE, this, Parent.Tables["Audit" + Name.MakeUCFirst()]));
+                    AddTrigger(new SqlHistoryAuditTrigger("Audit" + Name.MakeUCFirst() + "Insert", DataModificationType.INSERT, this, Parent.Tables["Audit" + Name.MakeUCFirst()]));
                     break;
             }
         }

@@ -43,6 +43,26 @@ namespace Utils.Configuration
         public List<T> Values { get; set; }
     }
 
+    /// <summary>
+    /// Marks a configuration property; ConfigPropertyInit still keys it by the property name.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class ConfigPropertyAttribute : Attribute
+    {
+        public ConfigPropertyAttribute()
+        {
+        }
+
+        public ConfigPropertyAttribute(string configName)
+        {
+            ConfigName = configName;
+        }
+
+        public string ConfigName { get; set; }
+
+        public bool Required { get; set; }
+    }
+
     public static class ConfigPropertyInit
     {
         /// <summary>

@@ -4,7 +4,7 @@ using System.Reflection;
 
 namespace Utils.IO
 {
-    public class IO
+    public static class IO
     {
         /// <summary>
         /// Resolves against the assembly that called this method, not this library.
@@ -52,7 +52,7 @@ namespace Utils.IO
         /// full text and skips the write on a match. The read-only check only throws when a write
         /// would happen.
         /// </summary>
-        public static FileInfo CreateTextFile(DirectoryInfo rootDir, string fileName, string fileContents, bool overWrite, bool skipIfUnchanged)
+        public static FileInfo CreateTextFile(this DirectoryInfo rootDir, string fileName, string fileContents, bool overWrite, bool skipIfUnchanged)
         {
             FileInfo currentFile = new FileInfo(Path.Combine(rootDir.FullName, fileName));
             if (overWrite || !currentFile.Exists)

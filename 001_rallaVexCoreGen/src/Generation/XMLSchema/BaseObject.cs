@@ -156,6 +156,21 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
       PropertyMutations[propertyMutation.Name] = propertyMutation;
     }
 
+    /// <summary>
+    /// True when this object is the given object or one of its bases.
+    /// </summary>
+    public bool IsBase(BaseObject derived)
+    {
+      for (BaseObject o = derived; o != null; o = o.BaseBaseObject)
+      {
+        if (o == this)
+        {
+          return true;
+        }
+      }
+      return false;
+    }
+
     #endregion Validation & Preparation
 
     #region Properties

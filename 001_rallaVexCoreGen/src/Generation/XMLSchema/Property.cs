@@ -101,6 +101,11 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
     public string Default { get; set; }
     public GeneratedType GeneratedType { get; set; }
 
+    public BaseObject BaseObject
+    {
+      get { return Parent; }
+    }
+
     #endregion Properties
  }
 }

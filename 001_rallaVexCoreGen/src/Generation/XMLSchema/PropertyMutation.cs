@@ -30,6 +30,24 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
     {
     }
 
+    /// <summary>
+    /// The property of the object or of one of its bases that carries the mutation's name.
+    /// </summary>
+    public Property BaseProperty
+    {
+      get
+      {
+        for (BaseObject o = Parent; o != null; o = o.BaseBaseObject)
+        {
+          if (o.Properties.ContainsKey(Name))
+          {
+            return o.Properties[Name];
+          }
+        }
+        return null;
+      }
+    }
+
     #endregion Validation & Preparation
   }
 }

@@ -2,7 +2,7 @@ using Utils.IO;
 using Utils.Text;
 
 namespace rallaVex.SqlGen {
-	public class TemplateFactory {
+	internal class TemplateFactory {
 		internal static TextTemplate GetAddAlterColumn(Dialect dialect) {
 			return GetTemplate(dialect, "AddAlterColumn.sql");
 		}
