@@ -108,6 +108,7 @@ namespace rallaVex.SqlGen.SqlDescriptors
         {
             TextTemplate template = TemplateFactory.GetAddAlterColumn(dialect);
 
+            template["schemaName"] = Parent.Parent.Name;
             template["tableName"] = Parent.Name;
             template["columnName"] = Name;
             template["identity"] = GetIdentity(dialect);

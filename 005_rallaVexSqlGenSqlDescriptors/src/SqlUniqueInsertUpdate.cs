@@ -43,6 +43,7 @@ namespace rallaVex.SqlGen.SqlDescriptors {
 				// the SET list "Description = 'x'", depending on how SqlSafeValue formats values.
 				whereConditions.Add(string.Format("{0} = {1}", uniqueColumn.Name, Parsing.SqlSafeValue(UniqueColumnValues[uniqueColumn])));
 			}
+			template["schemaName"] = Parent.Parent.Name;
 			template["tableName"] = Parent.Name;
 			template["columnNames"] = string.Join(", ", insertColumnNames.ToArray());
 			template["values"] = string.Join(", ", insertColumnValues.ToArray());

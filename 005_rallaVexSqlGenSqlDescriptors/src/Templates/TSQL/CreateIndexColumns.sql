@@ -1,0 +1,1 @@
+[:columnName:] :direction:

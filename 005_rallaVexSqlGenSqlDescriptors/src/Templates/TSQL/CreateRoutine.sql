@@ -1,0 +1,5 @@
+CREATE :routineType: [:schemaName:].[:name:] (:parameters:) :returns:
+AS
+BEGIN
+:body:
+END

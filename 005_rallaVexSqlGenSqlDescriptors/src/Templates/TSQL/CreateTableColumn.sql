@@ -1,0 +1,2 @@
+
+        [:name:] :type: :identity: :null: :default:

@@ -1,0 +1,1 @@
+CONSTRAINT [:primaryKeyName:] PRIMARY KEY CLUSTERED ([:columnName:])

@@ -1,0 +1,6 @@
+-- Database :databaseName:
+:use:
+:schemas:
+GO
+:foreignKeys:
+GO

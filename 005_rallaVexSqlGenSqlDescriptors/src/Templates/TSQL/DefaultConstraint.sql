@@ -1,0 +1,1 @@
+CONSTRAINT [:name:] DEFAULT :value:

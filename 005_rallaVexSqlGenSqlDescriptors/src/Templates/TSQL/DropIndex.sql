@@ -1,0 +1,2 @@
+IF EXISTS (SELECT 1 FROM sys.indexes WHERE name = N':indexName:' AND object_id = OBJECT_ID(N'[:schemaName:].[:tableName:]'))
+    DROP INDEX [:indexName:] ON [:schemaName:].[:tableName:];

@@ -1,0 +1,2 @@
+-- Data layer :projectName:, versioned T-SQL script
+:databases:

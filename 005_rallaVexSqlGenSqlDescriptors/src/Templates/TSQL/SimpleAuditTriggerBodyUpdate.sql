@@ -1,0 +1,1 @@
+UPDATE t SET [:columnName:] = GETDATE() FROM [:tableName:] t INNER JOIN inserted i ON t.[ID] = i.[ID];
