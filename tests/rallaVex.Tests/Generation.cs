@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using rallaVex.CoreGen.Facade;
+using Utils.Configuration;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace rallaVex.Tests
+{
+    /// <summary>
+    /// Runs the generator's targets the way rallaVex.Generator does: settings first, then DLGenerator.
+    /// </summary>
+    static class Generation
+    {
+        public const string Definition = @"<Project Name='Shop'><Database Name='db'><Schema Name='Sales'>
+<Objects>
+  <LookupTypeObject Name='status'><Option Code='NEW' Description='new order' /></LookupTypeObject>
+  <StandardObject Name='person' Audit='Simple'>
+    <Properties><String Name='name' Length='50' Unique='true' /><Integer Name='age' Default='0' /></Properties>
+    <PropertyMutations><Rename Name='fullName' NewName='name' /><Delete Name='nickname' /></PropertyMutations>
+  </StandardObject>
+  <StandardObject Name='customer' Inherits='person' Audit='History'><Properties><Boolean Name='vip' Required='false' /></Properties></StandardObject>
+  <StandardObject Name='product'>
+    <Properties><Decimal Name='price' MaxDigits='8' MaxDecimals='2' /><Float Name='weight' Type='Double' /><UniqueID Name='code' /><DateTime Name='added' /></Properties>
+  </StandardObject>
+  <StandardObject Name='address'><Properties><String Name='street' /></Properties></StandardObject>
+</Objects>
+<Associations>
+  <Many-Many Name='customer-product'><Left Type='customer' /><Right Type='product' /></Many-Many>
+  <Many-One Name='customer-status'><Left Type='customer' /><Right Type='status' /></Many-One>
+  <One-One Name='customer-address'><Left Type='customer' /><Right Type='address' /></One-One>
+</Associations>
+</Schema></Database></Project>";
+
+        public static string Bin
+        {
+            get { return AppDomain.CurrentDomain.BaseDirectory; }
+        }
+
+        public static string DbCode(string appCode)
+        {
+            return Path.Combine(appCode, "DBCode", "Generated");
+        }
+
+        /// <summary>
+        /// Writes the definition beside the AppCode folder and generates the given targets into it.
+        /// </summary>
+        public static void Run(string appCode, string definition, string targets, params string[] settings)
+        {
+            string definitionPath = Path.Combine(Path.GetDirectoryName(appCode), "Definition.xml");
+            File.WriteAllText(definitionPath, definition);
+            var args = new List<string>
+            {
+                "AppCodePath=" + appCode, "DLDefinitionSubPath=" + definitionPath, "GenerationTargets=" + targets,
+                "DbCodeSubPath=DBCode", "GeneratedDbCodeSubPath=Generated", "SqlDialect=TSQL",
+                "BaseNamespace=Company", "BaseAssemblyName=Company",
+                "UtilsDllPath=" + Path.Combine(Bin, "Utils.dll"), "NHibernateDllPath=" + Path.Combine(Bin, "NHibernate"),
+                "GenerationTargetAsm-SQL=" + Path.Combine(Bin, "rallaVex.SqlGen.dll"),
+                "GenerationTargetType-SQL=rallaVex.SqlGen.SqlDescriptors.SqlProject",
+                "GenerationTargetAsm-HBM=" + Path.Combine(Bin, "rallaVex.HbmGen.dll"),
+                "GenerationTargetType-HBM=rallaVex.HbmGen.HbmDescriptors.HbmProject",
+                "GenerationTargetAsm-CS=" + Path.Combine(Bin, "rallaVex.CsGen.dll"),
+                "GenerationTargetType-CS=rallaVex.CsGen.CsDescriptors.CsProject",
+            };
+            args.AddRange(settings);
+            Config.Init(args.ToArray());
+            new DLGenerator().Generate();
+        }
+    }
+}
