@@ -231,8 +231,8 @@ namespace SetupInstall
 			val = Path.Combine(TargetDir, "SystemAppConfigFile.xml");
 			AddAppSetting(doc, appSettings, key, val, true);
 
-			// Utils.dll
-			key = "Utils.dll";
+			// UtilsDllPath
+			key = "UtilsDllPath";
 			val = Path.Combine(TargetDir, "Utils.dll");
 			AddAppSetting(doc, appSettings, key, val, true);
 
