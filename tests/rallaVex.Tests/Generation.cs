@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.CodeDom.Compiler;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Microsoft.CSharp;
 using rallaVex.CoreGen.Facade;
 using Utils.Configuration;
 using Xunit;
@@ -39,6 +44,14 @@ namespace rallaVex.Tests
             get { return AppDomain.CurrentDomain.BaseDirectory; }
         }
 
+        /// <summary>
+        /// The folder the build lays out for the generator.
+        /// </summary>
+        public static string NHibernateDllPath
+        {
+            get { return Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", "build", "NHibernate", "1.2.1")); }
+        }
+
         public static string DbCode(string appCode)
         {
             return Path.Combine(appCode, "DBCode", "Generated");
@@ -56,7 +69,8 @@ namespace rallaVex.Tests
                 "AppCodePath=" + appCode, "DLDefinitionSubPath=" + definitionPath, "GenerationTargets=" + targets,
                 "DbCodeSubPath=DBCode", "GeneratedDbCodeSubPath=Generated", "SqlDialect=TSQL",
                 "BaseNamespace=Company", "BaseAssemblyName=Company",
-                "UtilsDllPath=" + Path.Combine(Bin, "Utils.dll"), "NHibernateDllPath=" + Path.Combine(Bin, "NHibernate"),
+                "UtilsDllPath=" + Path.Combine(Bin, "Utils.dll"), "NHibernateDllPath=" + NHibernateDllPath,
+                "GeneratorPath=" + Path.Combine(Bin, "rallaVex.Generator.exe"),
                 "GenerationTargetAsm-SQL=" + Path.Combine(Bin, "rallaVex.SqlGen.dll"),
                 "GenerationTargetType-SQL=rallaVex.SqlGen.SqlDescriptors.SqlProject",
                 "GenerationTargetAsm-HBM=" + Path.Combine(Bin, "rallaVex.HbmGen.dll"),
@@ -67,6 +81,27 @@ namespace rallaVex.Tests
             args.AddRange(settings);
             Config.Init(args.ToArray());
             new DLGenerator().Generate();
+        }
+
+        /// <summary>
+        /// Compiles the generated DAL project as its project file lists it: compiled files, embedded
+        /// mappings and references.
+        /// </summary>
+        public static Assembly CompileDal(string appCode, string projectFile)
+        {
+            XDocument project = XDocument.Load(Path.Combine(appCode, projectFile));
+            XNamespace ns = "http://schemas.microsoft.com/developer/msbuild/2003";
+            Func<string, string[]> items = type => project.Descendants(ns + type)
+                .Select(e => Path.Combine(appCode, e.Attribute("Include").Value)).ToArray();
+            var parameters = new CompilerParameters(project.Descendants(ns + "Reference")
+                .Select(r => r.Element(ns + "HintPath") != null ? r.Element(ns + "HintPath").Value : r.Attribute("Include").Value + ".dll").ToArray());
+            parameters.OutputAssembly = Path.Combine(Path.GetDirectoryName(appCode), project.Descendants(ns + "AssemblyName").Single().Value + ".dll");
+            parameters.EmbeddedResources.AddRange(items("EmbeddedResource"));
+            CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromFile(parameters, items("Compile"));
+            Assert.Empty(results.Errors.Cast<CompilerError>().Where(e => !e.IsWarning).Select(e => e.ToString()));
+            Assembly dal = Assembly.LoadFrom(parameters.OutputAssembly);
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) => args.Name == dal.FullName ? dal : null;
+            return dal;
         }
     }
 }
