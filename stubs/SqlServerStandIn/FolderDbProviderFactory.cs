@@ -92,9 +92,9 @@ namespace SqlServerStandIn
             Match insert = Insert.Match(CommandText);
             if (insert.Success && parameters.Count > 0)
             {
-                DataTable table = LoadTable(insert.Groups[1].Value, Split(insert.Groups[2].Value));
-                DataRow row = table.NewRow();
                 string[] columns = Split(insert.Groups[2].Value);
+                DataTable table = LoadTable(insert.Groups[1].Value, columns);
+                DataRow row = table.NewRow();
                 string[] values = Split(insert.Groups[3].Value);
                 for (int i = 0; i < columns.Length; i++)
                     row[columns[i]] = parameters.Get(values[i]).Value;
@@ -115,8 +115,8 @@ namespace SqlServerStandIn
             Match select = Select.Match(CommandText);
             if (!select.Success)
                 throw new FolderDbException("The stand-in reads only SELECT columns FROM table: " + CommandText);
-            DataTable table = LoadTable(select.Groups[2].Value, Split(select.Groups[1].Value));
-            return table.DefaultView.ToTable(false, Split(select.Groups[1].Value)).CreateDataReader();
+            string[] columns = Split(select.Groups[1].Value);
+            return LoadTable(select.Groups[2].Value, columns).DefaultView.ToTable(false, columns).CreateDataReader();
         }
 
         public override object ExecuteScalar()
