@@ -166,8 +166,10 @@ namespace rallaVex.CsGen.CsDescriptors
 				sParamValNVT["hbmParameterName"] = param.HbmParameterName;
 				sParamValNVT["csParameterName"] = param.CsParameter.Name;
 				
-				if (param.CsParameter.CsType.TypeType == TypeType.Basic && param.NullValue)
-					sParamValNVT["primitiveValue"] = ".Value";
+				// Only nullable value types are unwrapped; String, the one reference type among the
+				// basic types, is passed as it is.
+				sParamValNVT["primitiveValue"] = param.CsParameter.CsType.TypeType == TypeType.Basic && param.NullValue
+					&& param.CsParameter.CsType.BasicType != CsBasicType.String ? ".Value" : "";
 
 				
 				sParamValNVT["parameterType"] = parameterType;

@@ -37,6 +37,17 @@ namespace rallaVex.Tests
   <Many-One Name='customer-status'><Left Type='customer' /><Right Type='status' /></Many-One>
   <One-One Name='customer-address'><Left Type='customer' /><Right Type='address' /></One-One>
 </Associations>
+<Loaders>
+  <Loader Name='byStatus' First='PARAM' Max='PARAM' Indexed='true'>
+    <LoadedObject Type='customer' />
+    <Filters>
+      <Filter Property='vip' />
+      <Filter Property='status.code' Multiple='true' />
+      <Filter Property='address'><Filter Property='street' NullValue='true' /></Filter>
+    </Filters>
+    <Sorts><Descending Property='vip' /></Sorts>
+  </Loader>
+</Loaders>
 </Schema></Database></Project>";
 
         public static string Bin
