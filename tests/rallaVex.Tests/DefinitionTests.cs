@@ -34,5 +34,33 @@ namespace rallaVex.Tests
             Assert.IsType<ApplicationException>(exception);
             Assert.Contains("baseObject 'customer'", exception.Message);
         }
+
+        [Theory]
+        [InlineData("<Objects><StandardObject Name=\"order\" /><LookupTypeObject Name=\"Order\" /></Objects>", "Object name 'order' in schema 'sales' already exists")]
+        [InlineData("<Objects><StandardObject Name=\"order\"><Properties><String Name=\"code\" /><Integer Name=\"Code\" /></Properties></StandardObject></Objects>", "Property name 'code' in object 'order' already exists")]
+        [InlineData("<Objects><StandardObject Name=\"order\" /></Objects><Loaders><Loader Name=\"l\"><LoadedObject Type=\"order\" /><Filters><Filter Property=\"customer.name\" /></Filters></Loader></Loaders>", "invalid part 'customer' in filter 'customer.name' of loader 'l'")]
+        public void ModelRefusesDuplicateNamesAndFilterPathsWithoutAssociation(string content, string message)
+        {
+            Exception exception = Read(content);
+            Assert.NotNull(exception);
+            Assert.Equal(message, exception.Message);
+        }
+
+        [Fact]
+        public void AssociationEndsWithoutPropertyTakeTheOtherEndsName()
+        {
+            string folder = TestFolder.Create();
+            string path = TestFolder.Write(folder, "Definition.xml", "<Project Name=\"Shop\"><Database Name=\"db\"><Schema Name=\"sales\">" +
+                "<Objects><StandardObject Name=\"order\" /><StandardObject Name=\"product\" /></Objects><Associations>" +
+                "<Many-One Name=\"mo\"><Left Type=\"order\" /><Right Type=\"product\" /></Many-One>" +
+                "<Many-Many Name=\"mm\"><Left Type=\"order\" /><Right Type=\"product\" Property=\"sold\" /></Many-Many>" +
+                "</Associations></Schema></Database></Project>");
+            Schema schema = Project.GetProject(path, Path.Combine(folder, "App")).Databases["db"].Schemas["sales"];
+
+            Assert.Equal("product", schema.Associations["mo"].LeftPart.Property);
+            Assert.Equal("orderList", schema.Associations["mo"].RightPart.Property);
+            Assert.Equal("productList", schema.Associations["mm"].LeftPart.Property);
+            Assert.Equal("sold", schema.Associations["mm"].RightPart.Property);
+        }
     }
 }
