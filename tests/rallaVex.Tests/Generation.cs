@@ -95,6 +95,25 @@ namespace rallaVex.Tests
         }
 
         /// <summary>
+        /// Runs a program of the build as its users start it, and returns its exit code and output.
+        /// </summary>
+        public static Tuple<int, string> RunProgram(string program, params string[] args)
+        {
+            MethodInfo main = Assembly.LoadFrom(Path.Combine(Bin, program)).EntryPoint;
+            TextWriter console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                return Tuple.Create((int)main.Invoke(null, new object[] { args }), output.ToString().Trim());
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+        }
+
+        /// <summary>
         /// Compiles the generated DAL project as its project file lists it: compiled files, embedded
         /// mappings and references.
         /// </summary>

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using rallaVex.DBVersioning;
 using Utils.Configuration;
@@ -64,6 +66,23 @@ namespace rallaVex.Tests
             Assert.DoesNotContain("later", Log);
 
             Assert.Empty(Deploy().ErrorMessages.FindAll(m => m.Contains("Later")));
+        }
+
+        [Fact]
+        public void GeneratorPrintsDeploymentErrorsWithExitCodeZeroAndStopsWithOneWithoutConnectionString()
+        {
+            TestFolder.Write(appCode, "DBCode/1.0.0.0 - Bad.sql", "RAISERROR(N'broken', 16, 1)");
+            string[] deploy = { "GenerateDL=false", "DeployDB=true", "AppCodePath=" + appCode, "DbCodeSubPath=DBCode" };
+            string[] provider = { "DbConnectionString=Data Source=" + database,
+                "DbProviderAsm=" + Path.Combine(Generation.Bin, "SqlServerStandIn.dll"), "DbProviderType=SqlServerStandIn.FolderDbProviderFactory" };
+
+            Tuple<int, string> failedScript = Generation.RunProgram("rallaVex.Generator.exe", deploy.Concat(provider).ToArray());
+            Assert.Equal(0, failedScript.Item1);
+            Assert.EndsWith("1.0.0.0 - Bad.sql' failed: broken", failedScript.Item2);
+
+            Tuple<int, string> noConnection = Generation.RunProgram("rallaVex.Generator.exe", deploy);
+            Assert.Equal(1, noConnection.Item1);
+            Assert.StartsWith("specified key 'DbConnectionString' is not known as a configuration key", noConnection.Item2);
         }
     }
 }

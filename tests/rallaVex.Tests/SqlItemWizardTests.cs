@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using Xunit;
 
 namespace rallaVex.Tests
@@ -10,36 +9,19 @@ namespace rallaVex.Tests
     /// </summary>
     public class SqlItemWizardTests
     {
-        static string RunVisualStudio(params string[] args)
-        {
-            MethodInfo main = Assembly.LoadFrom(Path.Combine(Generation.Bin, "VisualStudioHost.exe")).EntryPoint;
-            TextWriter console = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try
-            {
-                main.Invoke(null, new object[] { args });
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return output.ToString().Trim();
-        }
-
         [Fact]
         public void VersionIsTheOneAfterTheNewestScriptOfDbCode()
         {
             string dbCode = TestFolder.Create();
             TestFolder.Write(dbCode, "1.0.0.1 - Shop.sql", "");
             TestFolder.Write(dbCode, "Generated/1.0.0.3 - Shop.sql", "");
-            Assert.Equal("1.0.0.4", RunVisualStudio(dbCode));
+            Assert.Equal(Tuple.Create(0, "1.0.0.4"), Generation.RunProgram("VisualStudioHost.exe", dbCode));
         }
 
         [Fact]
         public void NoActiveProjectIsAnError()
         {
-            Assert.Equal("Active projects is 0", RunVisualStudio());
+            Assert.Equal(Tuple.Create(1, "Active projects is 0"), Generation.RunProgram("VisualStudioHost.exe"));
         }
     }
 }
