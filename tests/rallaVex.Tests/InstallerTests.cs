@@ -76,7 +76,7 @@ namespace rallaVex.Tests
             Assert.False(File.Exists(Path.Combine(root, "2010", "proj", "rallaVex.zip")));
 
             string config = File.ReadAllText(Path.Combine(targetDir, "rallaVex.Generator.exe.config"));
-            Assert.Single(config.Split('\n').Where(l => l.Contains("key=\"GenerationTargets\"")));
+            Assert.Single(config.Split('\n'), l => l.Contains("key=\"GenerationTargets\""));
             Assert.Contains("key=\"GenerationTargets\" value=\"SQL;HBM;CS\"", config);
             Assert.Contains("key=\"UtilsDllPath\" value=\"" + targetDir + "Utils.dll\"", config);
             Assert.Contains("key=\"GenerationTargetAsm-CS\" value=\"" + targetDir + "rallaVex.CsGen.dll\"", config);
