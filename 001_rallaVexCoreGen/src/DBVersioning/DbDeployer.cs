@@ -32,8 +32,10 @@ namespace rallaVex.DBVersioning
                 if (!versions.ContainsKey(script.Version))
                     versions[script.Version] = new DbVersion(script.Version);
                 versions[script.Version].VersionScripts.Add(script);
-                versions[script.Version].VersionScripts.Sort();
             }
+
+            foreach (DbVersion version in versions.Values)
+                version.VersionScripts.Sort();
         }
 
         /// <summary>
