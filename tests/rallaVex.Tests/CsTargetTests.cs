@@ -21,6 +21,10 @@ namespace rallaVex.Tests
             Assert.NotNull(dal.GetType("Company.Shop.Db.HttpRequestModule"));
             MethodInfo insert = dal.GetType("Company.Shop.Db.Sales.Entities.Product").GetMethod("Insert");
             Assert.Equal(new[] { "price", "weight", "code", "added" }, insert.GetParameters().Select(p => p.Name));
+            AssemblyName[] nhibernateReferences = Assembly.ReflectionOnlyLoadFrom(Path.Combine(Generation.NHibernateDllPath, "NHibernate.dll")).GetReferencedAssemblies();
+            string framework = System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory();
+            Assert.All(nhibernateReferences.Where(r => !File.Exists(Path.Combine(framework, r.Name + ".dll"))),
+                r => Assert.True(File.Exists(Path.Combine(Generation.NHibernateDllPath, r.Name + ".dll")), r.Name));
 
             Configuration configuration = new Configuration().Configure(Path.Combine(appCode, "Hbm.config"));
             configuration.SetProperty(Environment.ConnectionString, "Data Source=none");
