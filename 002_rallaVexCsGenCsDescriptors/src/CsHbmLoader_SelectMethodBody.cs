@@ -168,9 +168,9 @@ namespace rallaVex.CsGen.CsDescriptors
             {
                 selectedItems.Add(loadedClass.Name.MakeLCFirst());
             }
-            // Each loaded class alias gets its own "distinct"; for example, "distinct person,
-            // distinct address".
-            builder.Append(String.Join(", ", selectedItems.Select(x => "distinct " + x).ToArray()));
+            // One "distinct" covers all loaded class aliases; for example, "distinct person,
+            // address".
+            builder.Append("distinct " + String.Join(", ", selectedItems.ToArray()));
 
             return builder.ToString();
         }

@@ -91,17 +91,16 @@ namespace rallaVex.CsGen.CsDescriptors
             bool nameAndParamsMatch = false;
             while (baseClass != null)
             {
-                // Methods is keyed by signature, so this lookup only finds a method whose
-                // signature equals the bare name.
-                if (baseClass.Methods.ContainsKey(Name) && baseClass.Methods[Name].Parameters.Count == Parent.Methods[Name].Parameters.Count)
+                // Methods is keyed by signature, name and parameter types.
+                if (baseClass.Methods.ContainsKey(Signature) && baseClass.Methods[Signature].Parameters.Count == Parent.Methods[Signature].Parameters.Count)
                 {
-                    var parentParams = baseClass.Methods[Name].Parameters.Values.ToList();
+                    var parentParams = baseClass.Methods[Signature].Parameters.Values.ToList();
                     if (parentParams.Count > 0)
                     {
                         // Aggregate without a seed would throw on an empty list, so the
                         // empty-parameter case goes to the else branch below.
                         string concatenatedParentTypes = parentParams.Select( p => p.CsType.GetCsTypeString(false)).Aggregate( (concat, t) => concat + " " + t);
-                        var parameters = Parent.Methods[Name].Parameters.Values.ToList();
+                        var parameters = Parent.Methods[Signature].Parameters.Values.ToList();
                         string concatenatedTypes = parameters.Select(p => p.CsType.GetCsTypeString(false)).Aggregate((concat, t) => concat + " " + t);
                         nameAndParamsMatch |= concatenatedParentTypes == concatenatedTypes;
                     }

@@ -60,7 +60,8 @@ namespace rallaVex.CsGen.CsDescriptors
         {
             // The node is matched on both the item type and the exact Include path, so an item is
             // added only when no element of that type already has this path.
-            string xpath = string.Format("ns:{0}[@Include='{1}']", Type, Path);
+            // A path holding an apostrophe is quoted with double quotes instead.
+            string xpath = string.Format(Path.Contains("'") ? "ns:{0}[@Include=\"{1}\"]" : "ns:{0}[@Include='{1}']", Type, Path);
             XmlNode item = itemGroupElement.SelectSingleNode(xpath, namespaceManager);
             if (item == null)
             {
@@ -133,7 +134,8 @@ namespace rallaVex.CsGen.CsDescriptors
 
         public override bool AddToProject(XmlElement itemGroupElement, XmlNamespaceManager namespaceManager)
         {
-            string xpath = string.Format("ns:{0}[starts-with(@Include,'{1}')]", Type, _assemblyName.Split(',')[0]);
+            // The simple name must match whole: a reference to System.Xml is not one to System.
+            string xpath = string.Format("ns:{0}[@Include='{1}' or starts-with(@Include,'{1},')]", Type, _assemblyName.Split(',')[0]);
             XmlNode item = itemGroupElement.SelectSingleNode(xpath, namespaceManager);
             if (item == null)
             {

@@ -109,8 +109,8 @@ namespace rallaVex.HbmGen.HbmDescriptors
 			TextTemplate temp = TemplateFactory.GetCollection();
 			temp["collectionType"] = collectionType.ToString();
 			temp["propertyName"] = propertyName;
-			// Table and key column names pass through SqlSafeObject, while the element's right key
-			// column does not.
+			// Table and key column names pass through SqlSafeObject, as does the element's right key
+			// column.
 			temp["auxTableName"] = auxTableName.SqlSafeObject();
 			// The schema name comes from the owning class's schema, so it goes through two parent
 			// steps.

@@ -31,8 +31,8 @@ namespace rallaVex.HbmGen.HbmDescriptors
 			TextTemplate temp = TemplateFactory.GetCollectionManyMany();
 			FillBase(temp);
 			
-			// This value is written unchanged, unlike the collection's own column names.
-			temp["rightFkColumnName"] = rightFkColumnName;
+			// Quoted like the collection's own column names.
+			temp["rightFkColumnName"] = rightFkColumnName.SqlSafeObject();
 			builder.Append(temp.GetFilledInTemplate());
 		}
 	}

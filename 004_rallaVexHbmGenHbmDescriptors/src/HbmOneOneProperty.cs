@@ -20,8 +20,8 @@ namespace rallaVex.HbmGen.HbmDescriptors
 		}
 
 		/// <summary>
-		/// Writes a one-to-one mapping fragment; the cascade value is lower-cased at its first
-		/// letter, so Save_update becomes "save_update".
+		/// Writes a one-to-one mapping fragment; the cascade value is written as on the many-to-one
+		/// side, so Save_update becomes "save-update".
 		/// </summary>
 		public override void Generate(StringBuilder builder, Dialect sqlDialect)
 		{
@@ -30,8 +30,7 @@ namespace rallaVex.HbmGen.HbmDescriptors
 			template["type"] = CsType.GetCsTypeString(false);
 			template["propertyName"] = Name;
 			template["propertyRefName"] = RefName;
-			// The cast is redundant because Cascade is already an HbmCascade.
-			template["cascade"] = ((HbmCascade)Cascade).ToString().MakeLCFirst();
+			template["cascade"] = Cascade.GetEnumString().MakeLCFirst();
 
 			builder.Append(template.GetFilledInTemplate());
 		}

@@ -35,14 +35,13 @@ namespace rallaVex.SqlGen.SqlDescriptors
             foreach (SqlColumn col in ColumnValues.Keys)
             {
                 columnNames.Add(col.Name);
-                // SqlSafeValue is applied here and again when the list is joined below.
                 values.Add(ColumnValues[col].SqlSafeValue());
             }
 
             template["tableName"] = Parent.Name;
             // Column names are wrapped in square brackets, which is TSQL quoting.
             template["columnNames"] = columnNames.Select(n => string.Format("[{0}]", n)).Join(", ");
-            template["values"] = values.Select(x => x.SqlSafeValue()).Join(", ");
+            template["values"] = values.Join(", ");
 
             return template.GetFilledInTemplate();
         }

@@ -185,11 +185,13 @@ namespace SetupInstall
 				File.Delete(zip);
 			// The old zip was removed above so this archive starts empty and does not contain a
 			// previous zip.
-			ZipFile z = new ZipFile(zip);
-			// The zip lives inside the folder it archives; AddDirectory also takes subfolders, but
-			// only top-level files are deleted afterwards.
-			z.AddDirectory(folder);
-			z.Save();
+			using (ZipFile z = new ZipFile(zip))
+			{
+				// The zip lives inside the folder it archives; AddDirectory also takes subfolders, but
+				// only top-level files are deleted afterwards.
+				z.AddDirectory(folder);
+				z.Save();
+			}
 
 			// Delete the folder's files except the zip
 			foreach (string file in Directory.GetFiles(folder))
@@ -202,9 +204,11 @@ namespace SetupInstall
 			// Zip folder content
 			if (File.Exists(zip))
 				File.Delete(zip);
-			ZipFile z = new ZipFile(zip);
-			z.AddDirectory(folder);
-			z.Save();
+			using (ZipFile z = new ZipFile(zip))
+			{
+				z.AddDirectory(folder);
+				z.Save();
+			}
 
 			// Delete the folder's files except the zip
 			foreach (string file in Directory.GetFiles(folder))

@@ -15,7 +15,10 @@ namespace rallaVex.Tests
         [Fact]
         public void GeneratedDalCompilesAndNHibernateBuildsItsSessionFactory()
         {
-            Generation.Run(appCode, Generation.Definition, "SQL;HBM;CS");
+            Generation.Run(appCode, Generation.Definition.Replace("<LoadedObject Type='customer' />", "<LoadedObject Type='customer' /><LoadedObject Type='address' />"), "SQL;HBM;CS");
+            string customer = File.ReadAllText(Path.Combine(appCode, "Db", "Sales", "Entities", "Customer.generated.cs"));
+            Assert.Contains("public static new Int64 Count()", customer);
+            Assert.Contains("\"select distinct customer, address\"", customer);
             Assembly dal = Generation.CompileDal(appCode, "ShopDAL.csproj");
             Assert.NotNull(dal.GetType("Company.Shop.Db.HbmSessionHelper"));
             Assert.NotNull(dal.GetType("Company.Shop.Db.HttpRequestModule"));
@@ -38,12 +41,16 @@ namespace rallaVex.Tests
             Generation.Run(appCode, Generation.Definition, "SQL;HBM;CS");
             string userFile = Path.Combine(appCode, "Db", "Sales", "Entities", "Person.user.cs");
             File.AppendAllText(userFile, "// mine");
+            string projectFile = Path.Combine(appCode, "ShopDAL.csproj");
+            File.WriteAllText(projectFile, File.ReadAllText(projectFile).Replace("<Reference Include=\"System\" />", "<Reference Include=\"Utils.Extra\" /><Reference Include=\"System\" />"));
             Generation.Run(appCode, Generation.Definition.Replace("<String Name='street' />", "<String Name='street' /><String Name='city' />"), "SQL;HBM;CS");
 
             Assert.EndsWith("// mine", File.ReadAllText(userFile));
-            string project = File.ReadAllText(Path.Combine(appCode, "ShopDAL.csproj"));
+            string project = File.ReadAllText(projectFile);
             Assert.Single(Regex.Matches(project, "Include=\"Db/Sales/Entities/Person.user.cs\""));
             Assert.Single(Regex.Matches(project, "<Reference Include=\"NHibernate,"));
+            Assert.Contains("<Reference Include=\"Utils.Extra\" />", project);
+            Assert.Single(Regex.Matches(project, "<Reference Include=\"Utils,"));
             Assert.Contains("Include=\"DBCode/Generated/1.0.0.1 - Shop.sql\"", project);
             Assert.Contains("public  virtual String City", File.ReadAllText(Path.Combine(appCode, "Db", "Sales", "Entities", "Address.generated.cs")));
         }

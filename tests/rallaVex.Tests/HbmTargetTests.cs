@@ -11,7 +11,7 @@ namespace rallaVex.Tests
         public void MappingsOfInheritanceAndEachAssociationKindLoadIntoNHibernate()
         {
             string appCode = Path.Combine(TestFolder.Create(), "App");
-            Generation.Run(appCode, Generation.Definition, "SQL;HBM;CS");
+            Generation.Run(appCode, Generation.Definition.Replace("<Right Type='address' />", "<Right Type='address' Cascade='Save_update' />"), "SQL;HBM;CS");
             string hbm = Path.Combine(appCode, "Db", "Sales", "Hbm");
             Assert.Equal(new[] { "Address", "AuditCustomer", "AuditOperationType", "Person", "Product", "Status" },
                          Directory.GetFiles(hbm).Select(f => Path.GetFileName(f).Replace(".generated.hbm.xml", "")).OrderBy(n => n));
@@ -23,7 +23,7 @@ namespace rallaVex.Tests
             Assert.Contains("<many-to-one name=\"Status\" class=\"Status\" column=\"StatusID\" unique=\"false\"", person);
             Assert.Contains("<many-to-one name=\"Address\" class=\"Address\" column=\"AddressID\" unique=\"true\"", person);
             Assert.Contains("<many-to-many class=\"Product\"", person);
-            Assert.Contains("<one-to-one name=\"Customer\" class=\"Customer\" property-ref=\"Address\"", File.ReadAllText(Path.Combine(hbm, "Address.generated.hbm.xml")));
+            Assert.Contains("<one-to-one name=\"Customer\" class=\"Customer\" property-ref=\"Address\" cascade=\"save-update\"", File.ReadAllText(Path.Combine(hbm, "Address.generated.hbm.xml")));
             Assert.Contains("<one-to-many class=\"Customer\" />", File.ReadAllText(Path.Combine(hbm, "Status.generated.hbm.xml")));
 
             Generation.CompileDal(appCode, "ShopDAL.csproj");

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text;
 using System.Collections.Generic;
 using Utils.Configuration;
 using Utils.Logging;
@@ -22,6 +24,7 @@ namespace rallaVex.Tests
             Assert.Equal(24, salt.Length);
             Assert.Equal(hash, again);
             Assert.NotEqual(hash, wrong);
+            Assert.NotEqual(Security.Hash(Convert.FromBase64String(salt).Concat(Encoding.UTF8.GetBytes("s3cret")).ToArray()), hash);
         }
 
         [Fact]

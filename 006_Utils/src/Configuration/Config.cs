@@ -69,13 +69,19 @@ namespace Utils.Configuration
             if (config == null)
                 throw new Exception("registry path: '" + registryBasePath + "' not found");
 
-            foreach (string name in config.GetValueNames())
+            try
             {
-                // The cast throws for non-string values such as DWORDs.
-                string value = (string)config.GetValue(name);
-                AddValue(name, value);
+                foreach (string name in config.GetValueNames())
+                {
+                    // The cast throws for non-string values such as DWORDs.
+                    string value = (string)config.GetValue(name);
+                    AddValue(name, value);
+                }
             }
-            config.Close();
+            finally
+            {
+                config.Close();
+            }
         }
 
         private static void ParseCommandLine(string[] commandLineArgs)

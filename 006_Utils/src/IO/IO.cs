@@ -12,12 +12,14 @@ namespace Utils.IO
         public static string GetEmbedResTextFromCalAsm(string path)
         {
             // The reader honours a byte order mark and otherwise reads UTF-8.
-            return new StreamReader(GetEmbedResStream(path, Assembly.GetCallingAssembly()), true).ReadToEnd();
+            using (StreamReader reader = new StreamReader(GetEmbedResStream(path, Assembly.GetCallingAssembly()), true))
+                return reader.ReadToEnd();
         }
 
         public static string GetEmbedResText(string path, Assembly resourceAssembly)
         {
-            return new StreamReader(GetEmbedResStream(path, resourceAssembly), true).ReadToEnd();
+            using (StreamReader reader = new StreamReader(GetEmbedResStream(path, resourceAssembly), true))
+                return reader.ReadToEnd();
         }
 
         public static Stream GetEmbedResStream(string path, Assembly resourceAssembly)

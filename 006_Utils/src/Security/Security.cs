@@ -13,7 +13,8 @@ namespace Utils.Security
         static readonly RNGCryptoServiceProvider secureRNG = new RNGCryptoServiceProvider();
 
         /// <summary>
-        /// The salt is saltLength random bytes returned as Base64, so 16 bytes give 24 characters.
+        /// The salt is saltLength random bytes (at least 8, as PBKDF2 asks) returned as Base64, so 16
+        /// bytes give 24 characters.
         /// To verify, rehash with the stored salt through the overload below.
         /// </summary>
         public static void HashPassword(string password, int saltLength, out string hashedPassword, out string salt)
@@ -36,20 +37,21 @@ namespace Utils.Security
         }
 
         /// <summary>
-        /// Salt bytes first, then the UTF-8 password bytes; changing the order or the encoding
-        /// changes every stored hash.
+        /// Iterations of PBKDF2 with HMAC-SHA256, so that each guess at a leaked hash is slow.
+        /// </summary>
+        const int PasswordHashIterations = 600000;
+
+        /// <summary>
+        /// PBKDF2 over the UTF-8 password bytes and the salt, 32 bytes as Base64; changing the
+        /// encoding or the iterations changes every stored hash.
         /// </summary>
         static void HashPassword(string password, byte[] saltBytes, out string hashedPassword)
         {
             byte[] plainBytes = Encoding.UTF8.GetBytes(password);
 
-            // prepend the salt to the password bytes
-            byte[] combinedBytes = new byte[plainBytes.Length + saltBytes.Length];
-            saltBytes.CopyTo(combinedBytes, 0);
-            plainBytes.CopyTo(combinedBytes, saltBytes.Length);
-
-            //hash the combined bytes
-            hashedPassword = Hash(combinedBytes);
+            //derive the key from the password and the salt
+            using (Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(plainBytes, saltBytes, PasswordHashIterations, HashAlgorithmName.SHA256))
+                hashedPassword = Convert.ToBase64String(pbkdf2.GetBytes(32));
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
     {
       // Only direct child elements named Left and Right are read, and any other child is ignored.
       // If either one is missing, its part stays null and Validate will throw.
-      foreach (XmlElement element in associationElement)
+      foreach (XmlElement element in associationElement.SelectNodes("*"))
       {
         switch (element.Name)
         {

@@ -15,7 +15,7 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
         : base( databaseElement, "Database", parent )
     {
       schemas = new Dictionary<string, Schema>();
-      foreach( XmlElement schemaElement in databaseElement.ChildNodes )
+      foreach( XmlElement schemaElement in databaseElement.SelectNodes( "*" ) )
       {
         Schema schema = new Schema(schemaElement, this);
         // Schema names must be unique ignoring case. Every child element is parsed as a Schema.

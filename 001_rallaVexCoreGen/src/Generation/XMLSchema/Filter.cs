@@ -22,7 +22,7 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
       multipleValues = new Attribute(filterElement, "Multiple", true).Value.ParseBoolean(false);
       nullValue = new Attribute(filterElement, "NullValue", true).Value.ParseBoolean(false);
 
-      foreach (XmlElement element in filterElement.ChildNodes)
+      foreach (XmlElement element in filterElement.SelectNodes("*"))
       {
         subFilters.Add(new Filter(element, "Filter", parent));
       }

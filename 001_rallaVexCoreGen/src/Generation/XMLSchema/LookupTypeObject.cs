@@ -18,7 +18,7 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
       // The options dictionary must exist before the child options are added. The base constructor
       // does not create it.
       Init();
-      foreach( XmlElement element in lookupTypeElement.ChildNodes )
+      foreach( XmlElement element in lookupTypeElement.SelectNodes( "*" ) )
       {
         LookupTypeOption option = new LookupTypeOption( element, this );
         AddOption( option );
@@ -27,8 +27,12 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
 
     public void AddOption( LookupTypeOption option )
     {
-      // A repeated code replaces the earlier option here, so each code is kept only once in the
-      // dictionary.
+      // A repeated code is refused, since the dictionary can keep each code only once.
+      if( options.ContainsKey( option.Code ) )
+      {
+        throw new System.ApplicationException(
+          string.Format("The LookupType option '{0}' is not unique in LookupType object '{1}'", option.Code, Name));
+      }
       options[option.Code] = option;
     }
 

@@ -19,7 +19,7 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
       Sorts = new List<Sort>();
       LoadedObjects = new List<LoadedObject>();
 
-      foreach (XmlElement element in loaderElement)
+      foreach (XmlElement element in loaderElement.SelectNodes("*"))
       {
         switch (element.Name)
         {
@@ -73,7 +73,7 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
 
     private void LoadFilters(XmlElement filterElements)
     {
-      foreach (XmlElement element in filterElements.ChildNodes)
+      foreach (XmlElement element in filterElements.SelectNodes("*"))
       {
         Filters.Add(new Filter(element, "Filter", this));
       }
@@ -86,7 +86,7 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
 
     private void LoadSorts(XmlElement sortElements)
     {
-      foreach (XmlElement element in sortElements.ChildNodes)
+      foreach (XmlElement element in sortElements.SelectNodes("*"))
       {
         Sorts.Add(ElementFactory.GetSort(element, this));
       }

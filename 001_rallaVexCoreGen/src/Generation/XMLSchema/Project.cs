@@ -26,7 +26,7 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
         {
             databases = new Dictionary<string, Database>();
 
-            foreach (XmlElement databaseElement in projectElement.ChildNodes)
+            foreach (XmlElement databaseElement in projectElement.SelectNodes("*"))
             {
                 var database = new Database(databaseElement, this);
                 // Assigning by indexer means a later database with the same name replaces an
@@ -47,9 +47,9 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
 
         public static Project GetProject(string path, string appCodePath)
         {
-            Stream schemaStream = IO.GetEmbedResStreamCalAsm("Generation.XMLSchema.PERML.xsd");
-
-            var schema = XmlSchema.Read(schemaStream, ValidationEvent);
+            XmlSchema schema;
+            using (Stream schemaStream = IO.GetEmbedResStreamCalAsm("Generation.XMLSchema.PERML.xsd"))
+                schema = XmlSchema.Read(schemaStream, ValidationEvent);
 
             var document = new XmlDocument();
             document.Schemas.Add(schema);

@@ -38,7 +38,7 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
             associations = new Dictionary<string, Association>();
 
             // Child elements with other names are ignored.
-            foreach (XmlElement childElement in schemaElement.ChildNodes)
+            foreach (XmlElement childElement in schemaElement.SelectNodes("*"))
             {
                 switch (childElement.Name)
                 {
@@ -57,7 +57,7 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
 
         private void ParseBaseObjects(XmlElement baseObjectsElement)
         {
-            foreach (XmlElement baseObjectElement in baseObjectsElement.ChildNodes)
+            foreach (XmlElement baseObjectElement in baseObjectsElement.SelectNodes("*"))
             {
                 BaseObject baseObject = ElementFactory.GetObject(baseObjectElement, this);
                 AddBaseObject(baseObject);
@@ -90,7 +90,7 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
 
         private void ParseAssociations(XmlElement associationsElement)
         {
-            foreach (XmlElement associationElement in associationsElement.ChildNodes)
+            foreach (XmlElement associationElement in associationsElement.SelectNodes("*"))
             {
                 Association association = ElementFactory.GetAssociation(associationElement, this);
                 AddAssociation(association);

@@ -20,7 +20,7 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
     public StandardObject( XmlElement standardObjectElement, Schema parent )
       : base( standardObjectElement, "StandardObject", parent )
     {
-      foreach( XmlElement element in standardObjectElement.ChildNodes )
+      foreach( XmlElement element in standardObjectElement.SelectNodes( "*" ) )
       {
         switch( element.Name )
         {
