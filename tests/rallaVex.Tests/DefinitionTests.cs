@@ -49,13 +49,13 @@ namespace rallaVex.Tests
         [Fact]
         public void CommentsAmongTheElementsAreSkipped()
         {
-            string folder = TestFolder.Write(TestFolder.Create(), "Definition.xml", "<Project Name=\"Shop\"><!-- c --><Database Name=\"db\"><!-- c --><Schema Name=\"sales\"><!-- c -->" +
+            string path = TestFolder.Write(TestFolder.Create(), "Definition.xml", "<Project Name=\"Shop\"><!-- c --><Database Name=\"db\"><!-- c --><Schema Name=\"sales\"><!-- c -->" +
                 "<Objects><!-- c --><LookupTypeObject Name=\"status\"><!-- c --><Option Code=\"NEW\" /></LookupTypeObject>" +
                 "<StandardObject Name=\"order\"><!-- c --><Properties><String Name=\"code\" /></Properties></StandardObject><StandardObject Name=\"line\" /></Objects>" +
                 "<Associations><!-- c --><Many-One Name=\"lo\"><!-- c --><Left Type=\"line\" /><Right Type=\"order\" /></Many-One></Associations>" +
                 "<Loaders><!-- c --><Loader Name=\"l\"><!-- c --><LoadedObject Type=\"line\" /><Filters><!-- c --><Filter Property=\"order\"><!-- c --><Filter Property=\"code\" /></Filter></Filters>" +
                 "<Sorts><!-- c --><Ascending Property=\"ID\" /></Sorts></Loader></Loaders></Schema></Database></Project>");
-            Schema schema = Project.GetProject(folder, Path.Combine(Path.GetDirectoryName(folder), "App")).Databases["db"].Schemas["sales"];
+            Schema schema = Project.GetProject(path, Path.Combine(Path.GetDirectoryName(path), "App")).Databases["db"].Schemas["sales"];
 
             Assert.Equal(new[] { "status", "order", "line" }, schema.BaseObjects.Keys);
             Assert.Single(((LookupTypeObject)schema.BaseObjects["status"]).Options);
