@@ -10,7 +10,7 @@ namespace rallaVex.Tests
 {
     public class InstallerTests
     {
-        static readonly string Templates = Path.Combine(Generation.Bin, "..", "..", "..", "007_SetupInstall", "Templates");
+        static readonly string Templates = Path.Combine(Generation.Bin, "..", "..", "..", "SetupInstall", "Templates");
         readonly string root = TestFolder.Create();
         readonly string targetDir;
 
