@@ -71,12 +71,12 @@ namespace Utils.Configuration
         /// </summary>
         public static void InitConfigProperties(this object owner)
         {
-            IEnumerable<PropertyInfo> listToNullify = from p in owner.GetType().GetProperties()
+            IEnumerable<PropertyInfo> configProperties = from p in owner.GetType().GetProperties()
                                                       where p.PropertyType.IsGenericType &&
                                                       p.PropertyType.GetGenericTypeDefinition() == typeof(ConfigProperty<>)
                                                       select p;
 
-            foreach (PropertyInfo property in listToNullify)
+            foreach (PropertyInfo property in configProperties)
             {
                 if (property.GetValue(owner, null) == null)
                 {

@@ -12,8 +12,7 @@ namespace Utils.IO
             string parentPath = Path.Combine(directoryInfo.FullName, "dummy.txt").Replace("dummy.txt", "");
             // Removes that prefix wherever it occurs; a file outside the directory keeps its full
             // path.
-            string relativePath = fileInfo.FullName.Replace(parentPath, "");
-            return relativePath;
+            return fileInfo.FullName.Replace(parentPath, "");
         }
     }
 }

@@ -69,8 +69,7 @@ namespace Utils.Security
             SHA256 sha256 = System.Security.Cryptography.SHA256.Create();
             byte[] hashBuffer = sha256.ComputeHash(bytes);
             // A SHA-256 digest is 32 bytes, always 44 Base64 characters.
-            string hashString = Convert.ToBase64String(hashBuffer);
-            return hashString;
+            return Convert.ToBase64String(hashBuffer);
         }
     }
 }

@@ -142,15 +142,15 @@ namespace rallaVex.CsGen.CsDescriptors
         {
             // Properties cannot change while it is being enumerated, so the new ID properties are
             // collected first and added afterwards.
-            var copyOfPropertiesEnumeration = new List<CsProperty>();
+            var refClassIDProperties = new List<CsProperty>();
             foreach (var csProperty in Properties.Values)
             {
                 // Only single references get an extra Int64 ID property named after them, for
                 // example Owner gets OwnerID. Collection references get none.
                 if (csProperty.CsType.TypeType == TypeType.RefClass && csProperty.CsType.CollectionType==CsCollectionType.None)
-                    copyOfPropertiesEnumeration.Add(new CsPropertyRefClass(csProperty.Name + "ID", CsVisibility._public, CsPolymorph._virtual, new CsType(CsBasicType.Int64, false), this, csProperty)); ;
+                    refClassIDProperties.Add(new CsPropertyRefClass(csProperty.Name + "ID", CsVisibility._public, CsPolymorph._virtual, new CsType(CsBasicType.Int64, false), this, csProperty));
             }
-            foreach (var prop in copyOfPropertiesEnumeration) AddProperty(prop);
+            foreach (var prop in refClassIDProperties) AddProperty(prop);
         }
 
         private void InitInsertMethod()
@@ -165,10 +165,9 @@ var initialisers = new List<string>();
             {
                 // The same template object is reused for every parameter, so each AddValue fills
                 // it again before it is read.
-                var template = parameterInitialiserTemplate;
-                template.AddValue("propertyName", parameter.Name.MakeUCFirst());
-                template.AddValue("parameterName", parameter.Name);
-                initialisers.Add(template.GetFilledInTemplate());
+                parameterInitialiserTemplate.AddValue("propertyName", parameter.Name.MakeUCFirst());
+                parameterInitialiserTemplate.AddValue("parameterName", parameter.Name);
+                initialisers.Add(parameterInitialiserTemplate.GetFilledInTemplate());
              }
             methodBody.AddValue("className",Name);
             methodBody.AddValue("lastInsertedIdPropertyName",LastInsertedIDProperty.Name);
@@ -191,10 +190,9 @@ var initialisers = new List<string>();
 var initialisers = new List<string>();
             foreach (var parameter in parameters)
             {
-                var template = parameterInitialiserTemplate;
-                template.AddValue("propertyName", parameter.Name.MakeUCFirst());
-                template.AddValue("parameterName", parameter.Name);
-                initialisers.Add(template.GetFilledInTemplate());
+                parameterInitialiserTemplate.AddValue("propertyName", parameter.Name.MakeUCFirst());
+                parameterInitialiserTemplate.AddValue("parameterName", parameter.Name);
+                initialisers.Add(parameterInitialiserTemplate.GetFilledInTemplate());
              }
             methodBody.AddValue("propertySetters", initialisers.Join(""));
             updateMethod.Body = new CsMethodBody( methodBody.GetFilledInTemplate());
@@ -241,8 +239,7 @@ var initialisers = new List<string>();
                 var typeType = csProperty.CsType.TypeType;
                 if (typeType == TypeType.Basic && csProperty.GeneratedType == GeneratedType.Never)
                 {
-                    CsType t = csProperty.CsType;
-                    parameters.Add(new CsParameter(csProperty.Name.MakeLCFirst(), t, method));
+                    parameters.Add(new CsParameter(csProperty.Name.MakeLCFirst(), csProperty.CsType, method));
                 }
             }
             return parameters;

@@ -1,5 +1,5 @@
 using System;
-using csredref = rallaVex.CoreGen.Generation.XMLSchema;
+using XMLSchema = rallaVex.CoreGen.Generation.XMLSchema;
 
 namespace rallaVex.CsGen.CsDescriptors
 {
@@ -8,13 +8,13 @@ namespace rallaVex.CsGen.CsDescriptors
 	/// </summary>
 	public class CsDecimalProperty : CsProperty
 	{
-		internal CsDecimalProperty( csredref.DecimalProperty property, CsVisibility visibility, bool _static, CsClass parent)
+		internal CsDecimalProperty( XMLSchema.DecimalProperty property, CsVisibility visibility, bool _static, CsClass parent)
 			: base( property.Name, visibility, _static, CsPolymorph._virtual, new CsType( CsBasicType.Decimal, property.Required), parent,
 			        property.Default, property.GeneratedType)
 		{
 		}
 		internal CsDecimalProperty( string name, CsVisibility visibility, bool _static, CsPolymorph polymorph, 
-		                               bool required, CsClass parent, string defaultValue, csredref.GeneratedType generatedType)
+		                               bool required, CsClass parent, string defaultValue, XMLSchema.GeneratedType generatedType)
 			: base( name, visibility, _static, polymorph, new CsType( CsBasicType.Decimal, required), parent, defaultValue, generatedType)
 		{
 		}

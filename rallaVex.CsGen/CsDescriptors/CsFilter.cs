@@ -113,8 +113,8 @@ namespace rallaVex.CsGen.CsDescriptors
                 // The parameter name joins the alias and the property; for example, alias "person"
                 // with property "Age" gives "personAge" and the expression "person.Age".
                 string parameterName = currentAlias + this.RefProperty.Name;
-                string quantityExpr = string.Format("{0}.{1}", currentAlias, this.RefProperty.Name);
-                queryParameters.Add(new CsHbmQueryParameter(quantityExpr, parameterName, 
+                string propertyExpression = string.Format("{0}.{1}", currentAlias, this.RefProperty.Name);
+                queryParameters.Add(new CsHbmQueryParameter(propertyExpression, parameterName, 
                     new CsParameter(parameterName, RefProperty.CsType, queryMethod), 
                     this.MultipleValues, this.NullValue));
             }

@@ -59,22 +59,22 @@ namespace rallaVex.CsGen.CsDescriptors
 		/// </summary>
 		private string GetExtraParameters()
      {
-     	List<string> pNames = new List<string>();
+     	List<string> parameterNames = new List<string>();
 
-      pNames.Add("");
+      parameterNames.Add("");
       
       // A sort argument is passed as null only when the loader has sort properties, matching the
       // parse method's signature.
       if( SortProperties.Count > 0)
-      	pNames.Add( "null");
+      	parameterNames.Add( "null");
 
       // each parameter
       foreach( CsHbmQueryParameter parameter in FilterParameters)
       {
-        pNames.Add(parameter.CsParameter.Name);
+        parameterNames.Add(parameter.CsParameter.Name);
       }
 
-	    return Parsing.Join(pNames, ", ");
+	    return Parsing.Join(parameterNames, ", ");
      }
 		private void SetMaxResults( TextTemplate queryTemplate)
 		{
@@ -96,7 +96,7 @@ namespace rallaVex.CsGen.CsDescriptors
 
 			switch( MaxResults)
 			{
-				case -2: // parameter
+				case CsObjectLoader.MethodParameter:
 					t["maxResults"] = "maxResults.Value";
 					TextTemplate conditionT = TemplateFactory.GetHbmQuery_SetMaxResults_Condition();
 					conditionT["maxResults"] = "maxResults";
@@ -117,7 +117,7 @@ namespace rallaVex.CsGen.CsDescriptors
 
 			switch( FirstResult)
 			{
-				case -2: // parameter
+				case CsObjectLoader.MethodParameter:
 					t["firstResult"] = "firstResult.Value";
 					TextTemplate conditionT = TemplateFactory.GetHbmQuery_SetFirstResult_Condition();
 					conditionT["firstResult"] = "firstResult";
@@ -134,8 +134,6 @@ namespace rallaVex.CsGen.CsDescriptors
 		/// </summary>
 		private string GetSelectedItems()
 		{
-				StringBuilder builder = new StringBuilder();
-
 			List<string> classAliases = new List<string>();
 			
 			foreach( CsClass loadedClass in LoadedClasses)
@@ -143,9 +141,7 @@ namespace rallaVex.CsGen.CsDescriptors
 				classAliases.Add( loadedClass.Name.MakeLCFirst());
 			}				
 			
-			builder.Append( string.Join( ", ", classAliases.ToArray()));
-
-			return builder.ToString();
+			return string.Join( ", ", classAliases.ToArray());
 		}
 	}
 }

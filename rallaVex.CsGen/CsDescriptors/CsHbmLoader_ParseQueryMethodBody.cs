@@ -132,9 +132,9 @@ namespace rallaVex.CsGen.CsDescriptors
 		/// </summary>
 		private string GetSetParameters()
 		{
-			TextTemplate sParamVT = TemplateFactory.GetHbmQuery_SetParameterValue();
-			TextTemplate sParamValVLT = TemplateFactory.GetHbmQuery_SetParameterValue_List();
-			TextTemplate sParamValNVT = TemplateFactory.GetHbmQuery_SetParameterValueNull();
+			TextTemplate setParameterValueTemplate = TemplateFactory.GetHbmQuery_SetParameterValue();
+			TextTemplate setParameterValueListTemplate = TemplateFactory.GetHbmQuery_SetParameterValue_List();
+			TextTemplate setParameterValueNullTemplate = TemplateFactory.GetHbmQuery_SetParameterValueNull();
 
 			StringBuilder builder = new StringBuilder();
 			foreach( CsHbmQueryParameter param in filterParameters)
@@ -151,9 +151,9 @@ namespace rallaVex.CsGen.CsDescriptors
 				{
 					TextTemplate t;
 					if (param.MultipleValues )
-						t = sParamValVLT;
+						t = setParameterValueListTemplate;
 					else
-						t = sParamVT;
+						t = setParameterValueTemplate;
 					
 					t["hbmParameterName"] = param.HbmParameterName;
 					t["csParameterName"] = param.CsParameter.Name;
@@ -163,17 +163,17 @@ namespace rallaVex.CsGen.CsDescriptors
 					continue;
 				}
 				// Nullable and non-basic parameters go through the null-aware template.
-				sParamValNVT["hbmParameterName"] = param.HbmParameterName;
-				sParamValNVT["csParameterName"] = param.CsParameter.Name;
+				setParameterValueNullTemplate["hbmParameterName"] = param.HbmParameterName;
+				setParameterValueNullTemplate["csParameterName"] = param.CsParameter.Name;
 				
 				// Only nullable value types are unwrapped; String, the one reference type among the
 				// basic types, is passed as it is.
-				sParamValNVT["primitiveValue"] = param.CsParameter.CsType.TypeType == TypeType.Basic && param.NullValue
+				setParameterValueNullTemplate["primitiveValue"] = param.CsParameter.CsType.TypeType == TypeType.Basic && param.NullValue
 					&& param.CsParameter.CsType.BasicType != CsBasicType.String ? ".Value" : "";
 
 				
-				sParamValNVT["parameterType"] = parameterType;
-				builder.Append(sParamValNVT.GetFilledInTemplate());				
+				setParameterValueNullTemplate["parameterType"] = parameterType;
+				builder.Append(setParameterValueNullTemplate.GetFilledInTemplate());				
 				continue;
 			}
 			return builder.ToString();
@@ -184,9 +184,9 @@ namespace rallaVex.CsGen.CsDescriptors
 		/// </summary>
 		private string GetCheckParametersNull()
 		{
-			TextTemplate cParamNVT = TemplateFactory.GetHbmQuery_CheckParameterNull();
-			TextTemplate sParamQVT = TemplateFactory.GetHbmQuery_SetParameterQuery();
-			TextTemplate sParamQVLT = TemplateFactory.GetHbmQuery_SetParameterQuery_List();
+			TextTemplate checkParameterNullTemplate = TemplateFactory.GetHbmQuery_CheckParameterNull();
+			TextTemplate setParameterQueryTemplate = TemplateFactory.GetHbmQuery_SetParameterQuery();
+			TextTemplate setParameterQueryListTemplate = TemplateFactory.GetHbmQuery_SetParameterQuery_List();
 
 			StringBuilder builder = new StringBuilder();
 			foreach( CsHbmQueryParameter param in filterParameters)
@@ -199,22 +199,22 @@ namespace rallaVex.CsGen.CsDescriptors
 
 				if( param.NullValue)
 				{
-					cParamNVT["csParameterName"] = param.CsParameter.Name;
-					cParamNVT["hbmParameterName"] = param.HbmName;
-					cParamNVT["queryParameterNotNullString"] = queryNotNullString;
+					checkParameterNullTemplate["csParameterName"] = param.CsParameter.Name;
+					checkParameterNullTemplate["hbmParameterName"] = param.HbmName;
+					checkParameterNullTemplate["queryParameterNotNullString"] = queryNotNullString;
 					
-					builder.Append(cParamNVT.GetFilledInTemplate());
+					builder.Append(checkParameterNullTemplate.GetFilledInTemplate());
 				}
 				else if ( param.MultipleValues)
 				{
-					sParamQVLT["queryParameterNotNullString"] = queryNotNullString;
-					sParamQVLT["csParameterName"] = param.CsParameter.Name;
-					builder.Append(sParamQVLT.GetFilledInTemplate());
+					setParameterQueryListTemplate["queryParameterNotNullString"] = queryNotNullString;
+					setParameterQueryListTemplate["csParameterName"] = param.CsParameter.Name;
+					builder.Append(setParameterQueryListTemplate.GetFilledInTemplate());
 				}
 				else
 				{
-					sParamQVT["queryParameterNotNullString"] = queryNotNullString;
-					builder.Append(sParamQVT.GetFilledInTemplate());
+					setParameterQueryTemplate["queryParameterNotNullString"] = queryNotNullString;
+					builder.Append(setParameterQueryTemplate.GetFilledInTemplate());
 				}
 			}
 			return builder.ToString();

@@ -162,7 +162,6 @@ namespace rallaVex.CsGen.CsDescriptors
 
         private string GetSelectedItems()
         {
-            StringBuilder builder = new StringBuilder();
             List<string> selectedItems = new List<string>();
             foreach (CsClass loadedClass in LoadedClasses)
             {
@@ -170,9 +169,7 @@ namespace rallaVex.CsGen.CsDescriptors
             }
             // One "distinct" covers all loaded class aliases; for example, "distinct person,
             // address".
-            builder.Append("distinct " + String.Join(", ", selectedItems.ToArray()));
-
-            return builder.ToString();
+            return "distinct " + String.Join(", ", selectedItems.ToArray());
         }
     }
 }

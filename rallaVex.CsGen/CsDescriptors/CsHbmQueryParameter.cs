@@ -29,7 +29,7 @@ namespace rallaVex.CsGen.CsDescriptors
 			if (MultipleValues)
 				builder.Append( string.Format("{0} in( :{1} )", HbmName, HbmParameterName));
 			else
-				builder.Append(string.Format(string.Format("{0} = :{1}", HbmName, HbmParameterName)));
+				builder.Append(string.Format("{0} = :{1}", HbmName, HbmParameterName));
 		}
 	}
 }

@@ -12,13 +12,13 @@ namespace rallaVex.CsGen.CsDescriptors
 
         internal CsManyManyAssociation(
             String name, 
-            CsClass  leftTable, Boolean leftRequired, String leftPropertyName, 
-            CsClass rightTable, Boolean rightRequired, String rightPropertyName, 
+            CsClass leftClass, Boolean leftRequired, String leftPropertyName, 
+            CsClass rightClass, Boolean rightRequired, String rightPropertyName, 
             CsSchema parent)
             : base(
                  name, 
-                 leftTable, leftRequired, leftPropertyName, 
-                 rightTable, rightRequired, rightPropertyName, 
+                 leftClass, leftRequired, leftPropertyName, 
+                 rightClass, rightRequired, rightPropertyName, 
                  parent)
         {
 

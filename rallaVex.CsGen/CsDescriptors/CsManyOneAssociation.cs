@@ -32,7 +32,7 @@ namespace rallaVex.CsGen.CsDescriptors
         {
             // The left class is the "many" side, so each left instance gets a single reference
             // typed as the right class.
-            CsProperty pr1 = new CsProperty(
+            CsProperty leftSideProperty = new CsProperty(
                 LeftPropertyName,
                 CsVisibility._public,
                 false,
@@ -40,10 +40,10 @@ namespace rallaVex.CsGen.CsDescriptors
                 new CsType(RightCsClass),
                 LeftCsClass
             );
-            LeftCsClass.AddProperty(pr1);
+            LeftCsClass.AddProperty(leftSideProperty);
             // The right class is the "one" side, so its property is an IList of the left class.
             // Both properties are public and virtual.
-            CsProperty pr2 = new CsProperty(
+            CsProperty rightSideProperty = new CsProperty(
                 RightPropertyName,
                 CsVisibility._public,
                 false,
@@ -51,7 +51,7 @@ namespace rallaVex.CsGen.CsDescriptors
                 new CsType(LeftCsClass, CsCollectionType.IList),
                 RightCsClass
             );
-            RightCsClass.AddProperty(pr2);
+            RightCsClass.AddProperty(rightSideProperty);
         }
     }
 }

@@ -66,11 +66,11 @@ namespace rallaVex.CsGen.CsDescriptors
                 csClass.InitCRUDMethods();
             }
 
-            // Each loader is built for its side effects on this schema; the local variable is not
-            // used afterwards.
+            // Each loader is built for its side effects on this schema: it adds its methods to the
+            // loaded class.
             foreach(ObjectLoader objectLoader in schema.ObjectLoaders.Values)
             {
-                CsObjectLoader csObjectLoader = new CsObjectLoader(objectLoader, this);
+                new CsObjectLoader(objectLoader, this);
             }
         }
 
@@ -87,8 +87,7 @@ namespace rallaVex.CsGen.CsDescriptors
             else
             {
                 CsClass csBaseClass = ProcessBaseObject(baseObject.BaseBaseObject);
-                CsClass csClass = GetCsClass(baseObject, csBaseClass);
-                return csClass;
+                return GetCsClass(baseObject, csBaseClass);
             }
         }
 

@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using csredref = rallaVex.CoreGen.Generation.XMLSchema;
+using XMLSchema = rallaVex.CoreGen.Generation.XMLSchema;
 using rallaVex.CsGen.CS.Templates;
 using Utils.Text;
 
@@ -10,7 +10,7 @@ namespace rallaVex.CsGen.CsDescriptors
 	/// One ORDER BY term of a loader, named "Property-direction" so sort entries on a loader stay
 	/// distinct.
 	/// </summary>
-	public class CsSortProperty : CsEntity<csredref.BaseObject, CsObjectLoader>, ICsGenerator
+	public class CsSortProperty : CsEntity<XMLSchema.BaseObject, CsObjectLoader>, ICsGenerator
 	{
 		private CsProperty property;
 		internal CsProperty Property

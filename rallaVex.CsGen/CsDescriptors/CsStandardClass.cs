@@ -10,8 +10,8 @@ namespace rallaVex.CsGen.CsDescriptors
             : base(standardObject, parent, baseClass)
         { }
 
-        internal CsStandardClass(String name, CsSchema parent, CsClass baseTable)
-            : base(name, parent, baseTable)
+        internal CsStandardClass(String name, CsSchema parent, CsClass baseClass)
+            : base(name, parent, baseClass)
         {}
 
         internal CsStandardClass(String name, CsSchema parent)

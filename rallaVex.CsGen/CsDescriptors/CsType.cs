@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using csredref = rallaVex.CoreGen.Generation.XMLSchema;
+using XMLSchema = rallaVex.CoreGen.Generation.XMLSchema;
 
 namespace rallaVex.CsGen.CsDescriptors
 {
@@ -138,21 +138,21 @@ namespace rallaVex.CsGen.CsDescriptors
 		/// <summary>
 		/// Byte becomes Byte, Short Int16, Int Int32, Long Int64.
 		/// </summary>
-		public static CsType GetCsType( csredref.IntegerType integerType, bool required)
+		public static CsType GetCsType( XMLSchema.IntegerType integerType, bool required)
 		{
 			CsBasicType csBasicType;
 			switch( integerType)
 			{
-				case csredref.IntegerType.Tiny:
+				case XMLSchema.IntegerType.Tiny:
 					csBasicType = CsBasicType.Byte;
 					break;
-				case csredref.IntegerType.Small:
+				case XMLSchema.IntegerType.Small:
 					csBasicType = CsBasicType.Int16;
 					break;
-				case csredref.IntegerType.Default:
+				case XMLSchema.IntegerType.Default:
 					csBasicType = CsBasicType.Int32;
 					break;
-				case csredref.IntegerType.Big:
+				case XMLSchema.IntegerType.Big:
 					csBasicType = CsBasicType.Int64;
 					break;
 				default:
@@ -160,15 +160,15 @@ namespace rallaVex.CsGen.CsDescriptors
 			}
 			return new CsType(csBasicType, required);
 		}
-		public static CsType GetCsType( csredref.FloatType floatType, bool required)
+		public static CsType GetCsType( XMLSchema.FloatType floatType, bool required)
 		{
 			CsBasicType csBasicType;
 			switch( floatType)
 			{
-				case csredref.FloatType.Single:
+				case XMLSchema.FloatType.Single:
 					csBasicType = CsBasicType.Single;
 					break;
-				case csredref.FloatType.Double:
+				case XMLSchema.FloatType.Double:
 					csBasicType = CsBasicType.Double;
 					break;
 				default:

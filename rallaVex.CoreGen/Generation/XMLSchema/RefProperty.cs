@@ -43,13 +43,13 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
     {
       // Missing leading parts default to the owner's own database and schema. For example,
       // "sales.order" resolves to the current database, schema sales, object order.
-      string[] dots = type.Split(new string[] { "." }, StringSplitOptions.None);
-      if (dots.Length >= 3)
-        databaseName = dots[dots.Length - 3];
-      if (dots.Length >= 2)
-        schemaName = dots[dots.Length - 2];
-      if (dots.Length >= 1)
-        baseObjectName = dots[dots.Length - 1];
+      string[] parts = type.Split(new string[] { "." }, StringSplitOptions.None);
+      if (parts.Length >= 3)
+        databaseName = parts[parts.Length - 3];
+      if (parts.Length >= 2)
+        schemaName = parts[parts.Length - 2];
+      if (parts.Length >= 1)
+        baseObjectName = parts[parts.Length - 1];
       if (databaseName == null)
         databaseName = parent.Parent.Parent.Name;
       if (schemaName == null)

@@ -13,10 +13,10 @@ namespace rallaVex.CoreGen.Generation.XMLSchema
     /// <summary>
     /// Initialzes a UniqueIDProperty object's value of properties that are specified in an xml schema.
     /// </summary>
-    /// <param name="decimalPropertyElement">the element to parse</param>
+    /// <param name="uniqueIDPropertyElement">the element to parse</param>
     /// <param name="parent">The entity/struct in which this attribute is defined</param>
-    public UniqueIDProperty(System.Xml.XmlElement decimalPropertyElement, BaseObject parent)
-      : base(decimalPropertyElement, "UniqueID", parent)
+    public UniqueIDProperty(System.Xml.XmlElement uniqueIDPropertyElement, BaseObject parent)
+      : base(uniqueIDPropertyElement, "UniqueID", parent)
     {
     }
 

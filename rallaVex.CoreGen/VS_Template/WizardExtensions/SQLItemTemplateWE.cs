@@ -33,9 +33,9 @@ namespace rallaVex.CoreGen.VS_Template.WizardExtensions
         public void RunStarted(object automationObject, Dictionary<string, string> replacementsDictionary,
                                WizardRunKind runKind, object[] customParams)
         {
-            var dte2 = (_DTE) automationObject;
+            var dte = (_DTE) automationObject;
 
-            var activeProjects = (object[]) dte2.ActiveSolutionProjects;
+            var activeProjects = (object[]) dte.ActiveSolutionProjects;
 
             // Throws when no project is active in the solution.
             if (activeProjects.Length == 0)
@@ -47,7 +47,7 @@ namespace rallaVex.CoreGen.VS_Template.WizardExtensions
 
             var items = project.ProjectItems;
 
-            var allDirectories = new Dictionary<Version, rallaVex.DBVersioning.DbVersion>();
+            var allVersions = new Dictionary<Version, rallaVex.DBVersioning.DbVersion>();
 
             foreach (ProjectItem component in items)
             {
@@ -56,13 +56,13 @@ namespace rallaVex.CoreGen.VS_Template.WizardExtensions
                 if (component.Name == "DBCode")
                 {
                     var directoryInfo = new DirectoryInfo(component.FileNames[0]);
-                    rallaVex.DBVersioning.DbDeployer.ScanDirectory(allDirectories, directoryInfo);
+                    rallaVex.DBVersioning.DbDeployer.ScanDirectory(allVersions, directoryInfo);
                 }
             }
 
-            var latestVersion = rallaVex.DBVersioning.DbDeployer.GetNextVersion(allDirectories.Keys.ToList());
+            var nextVersion = rallaVex.DBVersioning.DbDeployer.GetNextVersion(allVersions.Keys.ToList());
 
-            replacementsDictionary.Add("$version$", latestVersion.ToString());
+            replacementsDictionary.Add("$version$", nextVersion.ToString());
         }
 
         public bool ShouldAddProjectItem(string filePath)
