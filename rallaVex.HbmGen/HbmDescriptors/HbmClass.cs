@@ -189,48 +189,48 @@ namespace rallaVex.HbmGen.HbmDescriptors
 
 		public void Generate(StringBuilder builder, Dialect sqlDialect)
 		{
-			TextTemplate temp;
+			TextTemplate template;
 			
 			// first check if we have to generate a root or subclass hbm file.
 			if (baseClass != null)
 			{
-				temp = TemplateFactory.GetJoinedSubclass();
-				temp["keyColumnName"] = idProperty.Name;
-				temp["properties"] = GetProperties(sqlDialect);
+				template = TemplateFactory.GetJoinedSubclass();
+				template["keyColumnName"] = idProperty.Name;
+				template["properties"] = GetProperties(sqlDialect);
 			}
 			else
 			{
-				temp = TemplateFactory.GetClass();
+				template = TemplateFactory.GetClass();
 				// MSSQL adds the schema name and then falls through to the shared NH settings; any
 				// other dialect throws.
 				switch (sqlDialect)
 				{
 				case Dialect.TSQL:
-					temp["schemaName"] = Parent.GetSchemaName();
+					template["schemaName"] = Parent.GetSchemaName();
 					goto case Dialect.MYSQL;
 				
 				default:
 					throw new Exception("unknown sql dialect: " + sqlDialect);
 					
 				case Dialect.MYSQL:
-					temp["namespace"] = Parent.Namespace + ".Entities";
-					temp["assemblyName"] = Parent.Parent.Parent.AssemblyName;
-					temp["properties"] = GetProperties(sqlDialect);
+					template["namespace"] = Parent.Namespace + ".Entities";
+					template["assemblyName"] = Parent.Parent.Parent.AssemblyName;
+					template["properties"] = GetProperties(sqlDialect);
 					break;
 				}
 			}
 			
-			temp["className"] = Name;
-			temp["tableName"] = Name;
-			temp["collections"] = GetCollections(sqlDialect);
-			temp["subClasses"] = GetSubClasses(sqlDialect);
+			template["className"] = Name;
+			template["tableName"] = Name;
+			template["collections"] = GetCollections(sqlDialect);
+			template["subClasses"] = GetSubClasses(sqlDialect);
 			
 			// Only roots create files, named e.g. Order.generated.hbm.xml; subclasses are appended
 			// to the caller's builder instead.
 			if (baseClass == null)
-				createdFiles.Add(rootCodeDirectory.CreateTextFile(Name + ".generated.hbm.xml", temp.GetFilledInTemplate(), true, true));
+				createdFiles.Add(rootCodeDirectory.CreateTextFile(Name + ".generated.hbm.xml", template.GetFilledInTemplate(), true, true));
 			else
-				builder.Append(temp.GetFilledInTemplate().Indent(NestingLevel * 4));
+				builder.Append(template.GetFilledInTemplate().Indent(NestingLevel * 4));
 		}
 	}
 }

@@ -106,23 +106,23 @@ namespace rallaVex.HbmGen.HbmDescriptors
 		
 		public void Generate(StringBuilder builder, Dialect sqlDialect)
 		{
-			TextTemplate temp = TemplateFactory.GetCollection();
-			temp["collectionType"] = collectionType.ToString();
-			temp["propertyName"] = propertyName;
+			TextTemplate template = TemplateFactory.GetCollection();
+			template["collectionType"] = collectionType.ToString();
+			template["propertyName"] = propertyName;
 			// Table and key column names pass through SqlSafeObject, as does the element's right key
 			// column.
-			temp["auxTableName"] = auxTableName.SqlSafeObject();
+			template["auxTableName"] = auxTableName.SqlSafeObject();
 			// The schema name comes from the owning class's schema, so it goes through two parent
 			// steps.
-			temp["schemaName"] = Parent.Parent.GetSchemaName();
+			template["schemaName"] = Parent.Parent.GetSchemaName();
 			// Booleans are lowered because the mapping attributes expect true or false.
-			temp["lazy"] = lazy.ToString().ToLower();
-			temp["inverse"] = inverse.ToString().ToLower();
-			temp["cascade"] = cascade.GetEnumString().MakeLCFirst();
-			temp["fkColumnName"] = leftFkColumnName.SqlSafeObject();
-			temp["index"] = GetIndex();
-			temp["element"] = GetElement(sqlDialect);
-			builder.Append(temp.GetFilledInTemplate());
+			template["lazy"] = lazy.ToString().ToLower();
+			template["inverse"] = inverse.ToString().ToLower();
+			template["cascade"] = cascade.GetEnumString().MakeLCFirst();
+			template["fkColumnName"] = leftFkColumnName.SqlSafeObject();
+			template["index"] = GetIndex();
+			template["element"] = GetElement(sqlDialect);
+			builder.Append(template.GetFilledInTemplate());
 		}
 	}
 }

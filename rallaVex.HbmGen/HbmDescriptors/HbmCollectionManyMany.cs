@@ -28,12 +28,12 @@ namespace rallaVex.HbmGen.HbmDescriptors
 		
 		public override void Generate(StringBuilder builder, Dialect sqlDialect)
 		{
-			TextTemplate temp = TemplateFactory.GetCollectionManyMany();
-			FillBase(temp);
+			TextTemplate template = TemplateFactory.GetCollectionManyMany();
+			FillBase(template);
 			
 			// Quoted like the collection's own column names.
-			temp["rightFkColumnName"] = rightFkColumnName.SqlSafeObject();
-			builder.Append(temp.GetFilledInTemplate());
+			template["rightFkColumnName"] = rightFkColumnName.SqlSafeObject();
+			builder.Append(template.GetFilledInTemplate());
 		}
 	}
 }

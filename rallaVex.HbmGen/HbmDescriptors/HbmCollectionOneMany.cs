@@ -16,9 +16,9 @@ namespace rallaVex.HbmGen.HbmDescriptors
 		
 		public override void Generate(StringBuilder builder, Dialect sqlDialect)
 		{
-			TextTemplate temp = TemplateFactory.GetCollectionOneMany();
-			FillBase(temp);
-			builder.Append(temp.GetFilledInTemplate());
+			TextTemplate template = TemplateFactory.GetCollectionOneMany();
+			FillBase(template);
+			builder.Append(template.GetFilledInTemplate());
 		}
 	}
 }

@@ -28,16 +28,16 @@ namespace rallaVex.HbmGen.HbmDescriptors
 		
 		public override void Generate(StringBuilder builder, Dialect sqlDialect)
 		{
-			TextTemplate temp = TemplateFactory.GetManyOne();
-			FillBase(temp);
+			TextTemplate template = TemplateFactory.GetManyOne();
+			FillBase(template);
 			// With unique true this link acts as one-to-one on the database side.
-			temp["unique"] = Unique.ToString().ToLower();
+			template["unique"] = Unique.ToString().ToLower();
 			// Overrides the column name set by FillBase, so the foreign key column can differ from
 			// the property name.
-			temp["columnName"] = FkColumnName;
-			temp["cascade"] = Cascade.GetEnumString().MakeLCFirst();
+			template["columnName"] = FkColumnName;
+			template["cascade"] = Cascade.GetEnumString().MakeLCFirst();
 			
-			builder.Append(temp.GetFilledInTemplate());
+			builder.Append(template.GetFilledInTemplate());
 		}
 	}
 }

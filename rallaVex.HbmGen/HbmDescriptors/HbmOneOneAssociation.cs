@@ -30,8 +30,8 @@ namespace rallaVex.HbmGen.HbmDescriptors
             LeftHbmClass.AddProperty(manyOneLeftToRight);
 
             // The right side refers back through the left property name.
-            HbmOneOneProperty onetoOneRight2Left = new HbmOneOneProperty(RightPropertyName, LeftPropertyName, LeftHbmClass.Name, RightHbmClass, RightCascade);
-            RightHbmClass.AddProperty(onetoOneRight2Left);
+            HbmOneOneProperty oneToOneRightToLeft = new HbmOneOneProperty(RightPropertyName, LeftPropertyName, LeftHbmClass.Name, RightHbmClass, RightCascade);
+            RightHbmClass.AddProperty(oneToOneRightToLeft);
         }
     }
 }

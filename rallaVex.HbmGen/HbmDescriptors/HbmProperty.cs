@@ -28,9 +28,9 @@ namespace rallaVex.HbmGen.HbmDescriptors
 		
 		public virtual void Generate(StringBuilder builder, Dialect sqlDialect)
 		{
-			TextTemplate temp = TemplateFactory.GetProperty();
-			FillBase(temp);
-			builder.Append(temp.GetFilledInTemplate());
+			TextTemplate template = TemplateFactory.GetProperty();
+			FillBase(template);
+			builder.Append(template.GetFilledInTemplate());
 		}
 		
 		protected void FillBase(TextTemplate template)

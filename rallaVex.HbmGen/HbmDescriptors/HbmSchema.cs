@@ -62,9 +62,7 @@ namespace rallaVex.HbmGen.HbmDescriptors
 			}
 
 			HbmClass baseClass = ProcessBaseObject(baseObject.BaseBaseObject);
-			HbmClass hbmClass = GetHbmClass(baseObject, baseClass);
-
-			return hbmClass;
+			return GetHbmClass(baseObject, baseClass);
 		}
 
 		private HbmClass GetHbmClass(BaseObject baseObject, HbmClass baseClass)

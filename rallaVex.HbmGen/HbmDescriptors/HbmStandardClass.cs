@@ -12,7 +12,7 @@ namespace rallaVex.HbmGen.HbmDescriptors
 			
 		}
 
-		internal HbmStandardClass(String name, HbmSchema parent, HbmClass baseTable) : base(name, parent, baseTable)
+		internal HbmStandardClass(String name, HbmSchema parent, HbmClass baseClass) : base(name, parent, baseClass)
 		{
 				
 		}

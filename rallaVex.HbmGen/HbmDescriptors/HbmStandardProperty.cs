@@ -18,14 +18,14 @@ namespace rallaVex.HbmGen.HbmDescriptors
 		
 		public override void Generate(StringBuilder builder, Dialect sqlDialect)
 		{
-			TextTemplate temp = TemplateFactory.GetProperty();
-			FillBase(temp);
+			TextTemplate template = TemplateFactory.GetProperty();
+			FillBase(template);
 			
 			// Enum names are lowered on their first letter to match the attribute values in the
 			// mapping, e.g. Required true becomes "true".
-			temp["generated"] = GeneratedType.ToString().MakeLCFirst();
-			temp["notNull"] = CsType.Required.ToString().MakeLCFirst();
-			builder.Append(temp.GetFilledInTemplate());
+			template["generated"] = GeneratedType.ToString().MakeLCFirst();
+			template["notNull"] = CsType.Required.ToString().MakeLCFirst();
+			builder.Append(template.GetFilledInTemplate());
 		}
 	}
 }

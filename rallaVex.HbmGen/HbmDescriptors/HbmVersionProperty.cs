@@ -19,10 +19,10 @@ namespace rallaVex.HbmGen.HbmDescriptors
 		
 		public override void Generate(StringBuilder builder, Dialect sqlDialect)
 		{
-			TextTemplate temp = TemplateFactory.GetVersion();
-			FillBase(temp);
+			TextTemplate template = TemplateFactory.GetVersion();
+			FillBase(template);
 			
-			builder.Append(temp.GetFilledInTemplate());
+			builder.Append(template.GetFilledInTemplate());
 		}
 	}
 }
