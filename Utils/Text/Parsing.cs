@@ -219,8 +219,7 @@ namespace Utils.Text
         /// </summary>
         public static Version GetVersion(this string value)
         {
-            Version version = new Version(value);
-            return version;
+            return new Version(value);
         }
 
         public static T Parse<T>(this string value)

@@ -62,10 +62,9 @@ namespace rallaVex.SqlGen.SqlDescriptors
 			Name = GetName(indexColumns, NamePrefix, Parent);
 		}
 
-		internal void AddIndexColumn(SqlColumn indexColumn, SqlOrdering direction)
+		internal void AddIndexColumn(SqlColumn column, SqlOrdering direction)
 		{
-			var indexColumn2 = new SqlIndexColumn(indexColumn, direction, this);
-			AddIndexColumn(indexColumn2);
+			AddIndexColumn(new SqlIndexColumn(column, direction, this));
 
 		}
 

@@ -18,7 +18,7 @@ namespace rallaVex.SqlGen.SqlDescriptors
 		{
 			// Property "Owner" yields an integer column "OwnerID" on the left table, required when
 			// the left side is.
-			SqlColumn newColumn = new SqlIntegerColumn(((string)LeftPropertyName) + "ID", IntegerType.Default, null, LeftRequired, LeftTable);
+			SqlColumn newColumn = new SqlIntegerColumn(LeftPropertyName + "ID", IntegerType.Default, null, LeftRequired, LeftTable);
 			
 			LeftTable.AddColumn(newColumn);
 			// The key is registered on the schema's parent and needs the right table's primary key

@@ -28,7 +28,7 @@ namespace rallaVex.SqlGen.SqlDescriptors
         {
             // The key column is named after the left property plus "ID", for example "Owner" gives
             // "OwnerID", and is only required when the left side is required.
-            SqlColumn keyColumn = new SqlIntegerColumn(LeftPropertyName + "ID", IntegerType.Default, (SqlIdentity)null,
+            SqlColumn keyColumn = new SqlIntegerColumn(LeftPropertyName + "ID", IntegerType.Default, null,
                 LeftRequired,
                 LeftTable);
             LeftTable.AddColumn(keyColumn);

@@ -35,9 +35,9 @@ namespace rallaVex.SqlGen.SqlDescriptors
             Tables = new Dictionary<String, SqlTable>();
             AuxRoutines = new Dictionary<string, SqlRoutine>();
 
-            foreach (BaseObject objNode in schema.BaseObjects.Values)
+            foreach (BaseObject baseObject in schema.BaseObjects.Values)
             {
-                ProcessBaseObject(objNode);
+                ProcessBaseObject(baseObject);
             }
 
             foreach (Association association in schema.Associations.Values)
@@ -60,9 +60,7 @@ namespace rallaVex.SqlGen.SqlDescriptors
             }
 
             SqlTable baseSqlTable = ProcessBaseObject(baseObject.BaseBaseObject);
-            SqlTable sqlTable = GetSqlTable(baseObject, baseSqlTable);
-
-            return sqlTable;
+            return GetSqlTable(baseObject, baseSqlTable);
         }
 
         private SqlTable GetSqlTable(BaseObject baseObject, SqlTable baseTable)

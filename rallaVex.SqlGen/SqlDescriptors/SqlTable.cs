@@ -229,15 +229,15 @@ namespace rallaVex.SqlGen.SqlDescriptors
         {
             var sqlList = new List<String>();
 
-            TextTemplate tt = TemplateFactory.GetDropColumnDependency(dialect);
-            tt["tableName"] = Name;
-            tt["schemaName"] = Parent.Name;
+            TextTemplate template = TemplateFactory.GetDropColumnDependency(dialect);
+            template["tableName"] = Name;
+            template["schemaName"] = Parent.Name;
 
             foreach (SqlColumn col in Columns.Values)
             {
-                tt["columnName"] = col.Name;
+                template["columnName"] = col.Name;
 
-                sqlList.Add(tt.GetFilledInTemplate());
+                sqlList.Add(template.GetFilledInTemplate());
             }
 
 
@@ -257,9 +257,7 @@ namespace rallaVex.SqlGen.SqlDescriptors
                 }
             }
 
-            String columns = sb.ToString();
-
-            return columns;
+            return sb.ToString();
         }
 
         private String GetCreateIndexes(Dialect dialect)
