@@ -72,8 +72,8 @@ namespace Utils.Text
         /// </summary>
         public void ClearTemplate()
         {
-            foreach (List<int> indexeList in placeHolders.Values)
-                foreach (int index in indexeList)
+            foreach (List<int> indexList in placeHolders.Values)
+                foreach (int index in indexList)
                     parts[index] = "";
         }
 
